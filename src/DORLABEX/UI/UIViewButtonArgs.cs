@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace DORLABEX.UI
+{
+    /// <summary>
+    /// Empty component with no members.
+    /// </summary>
+    public class UIViewButtonArgs : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace DORLABEX.UI
+{
+    /// <summary>
+    /// Component that only marks a GameObject as IViewOpenArgs; it adds no members.
+    /// </summary>
+    public class UIViewOpenArgs : MonoBehaviour, IViewOpenArgs
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace FishIdle
+{
+    public class UIBoatItem : SysBase
+    {
+        public void Init(int id)
+        {
+            
+        }
+    }
+}

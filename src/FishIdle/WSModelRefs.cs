@@ -1,0 +1,12 @@
+using DORLABEX.Math;
+using UnityEngine;
+
+namespace FishIdle
+{
+    /// <summary>
+    /// Empty component.
+    /// </summary>
+    public class WSModelRefs : MonoBase
+    {
+    }
+}
