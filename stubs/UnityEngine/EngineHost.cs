@@ -57,6 +57,10 @@ namespace UnityEngine
                 if (!mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) Messages.Send(mb, methodName, args);
         }
 
+        /// <summary>Gives the null serialized reference fields of the object's components blank objects (or the scene's
+        /// manager of that type), as Resources does for placeholder prefabs; lets a scene built in code stay short.</summary>
+        public static void FillPlaceholders(GameObject go) => AssetLoader.FillBlanks(go, 0);
+
         // ---------------------------------------------------------------- frame
 
         private static void Frame()
@@ -155,6 +159,7 @@ namespace UnityEngine
             Component c;
             try { c = (Component)Activator.CreateInstance(type, true); }
             catch (Exception e) { Debug.LogException(e.InnerException ?? e); return null; }
+            AssetLoader.FillDefaults(c, 0);
             AttachComponent(go, c, true);
             return c;
         }

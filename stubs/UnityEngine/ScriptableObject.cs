@@ -12,6 +12,7 @@ namespace UnityEngine
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = "";
+            AssetLoader.FillDefaults(so, 0);
             Wake(so);
             return so;
         }
