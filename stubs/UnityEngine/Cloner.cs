@@ -86,7 +86,7 @@ namespace UnityEngine
 
         /// <summary>Unity's serialization rule: public or [SerializeField], not [NonSerialized], not readonly.</summary>
         internal static bool IsSerialized(FieldInfo f) =>
-            (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly && !f.IsLiteral;
+            (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && !f.IsLiteral;
 
         private static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
         {
@@ -126,7 +126,7 @@ namespace UnityEngine
             }
             for (var t = type; t != null; t = t.BaseType)
                 if (t.Name == "UnityEventBase") { result = Activator.CreateInstance(type, true); return true; }
-            if (type.IsValueType || (serialized && type.IsSerializable))
+            if (type.IsValueType || (serialized && type.IsDefined(typeof(SerializableAttribute), false)))
             {
                 var copy = type.IsValueType ? v : s_MemberwiseClone.Invoke(v, null);
                 foreach (var f in Fields(type))

@@ -368,7 +368,7 @@ namespace UnityEngine
                 if (c.m_Done || c.m_Owner.m_Destroyed) continue;
                 bool normal = ready == (Func<object, bool>)Ready;
                 if (!ready(c.m_Wait)) continue;
-                if (normal && (Time.frameCount <= c.m_WaitFrame || (c.m_Wait is WaitForSeconds && Time.time < c.m_WaitUntil))) continue;
+                if (normal && (Time.frameCount <= c.m_WaitFrame || (c.m_Wait is WaitForSeconds && Time.time + 1e-4f < c.m_WaitUntil))) continue;
                 Advance(c);
             }
         }
@@ -400,7 +400,7 @@ namespace UnityEngine
             {
                 if (!s_Invokes.Contains(e)) continue;
                 if (e.owner.m_Destroyed) { s_Invokes.Remove(e); continue; }
-                if (Time.time < e.due || !e.owner.m_GameObject.activeInHierarchy) continue;
+                if (Time.time + 1e-4f < e.due || !e.owner.m_GameObject.activeInHierarchy) continue;
                 if (e.rate > 0f) e.due += e.rate; else s_Invokes.Remove(e);
                 Messages.Call(e.owner, e.name, out bool found);
                 if (!found) Debug.LogError($"Trying to Invoke method: {e.owner.GetType().Name}.{e.name} couldn't be called.");
