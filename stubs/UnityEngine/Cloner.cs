@@ -36,7 +36,7 @@ namespace UnityEngine
             if (parent != null) { t.m_Parent = parent; parent.m_Children.Add(t); }
             else root.m_Scene = EngineHost.SceneForNewObject();
             if (pos.HasValue) { t.position = pos.Value; t.rotation = rot.Value; }
-            else if (worldPositionStays && parent != null) { t.position = st.position; t.rotation = st.rotation; }
+            else if (worldPositionStays || parent == null) { t.position = st.position; t.rotation = st.rotation; }
             root.m_IsAsset = false;
             if (root.activeInHierarchy) EngineHost.Wake(root);
             return map[original];
