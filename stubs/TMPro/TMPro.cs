@@ -1,0 +1,74 @@
+// Stand-in for TextMeshPro (TMPro): TMP_Text and its UI/3D text components, TMP_Dropdown,
+// TMP_InputField and TMP_FontAsset. They keep the values the game sets and reads back; setting
+// TMP_Dropdown.value or TMP_InputField.text to a new value fires onValueChanged as in TextMeshPro.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public class TMP_FontAsset : ScriptableObject { }
+
+    public abstract class TMP_Text : MaskableGraphic
+    {
+        public virtual string text { get; set; } = "";
+        public float fontSize { get; set; } = 36;
+        public float alpha
+        {
+            get => color.a;
+            set { Color c = color; c.a = value; color = c; }
+        }
+    }
+
+    public class TextMeshProUGUI : TMP_Text { }
+    public class TextMeshPro : TMP_Text { }
+
+    public class TMP_Dropdown : Selectable
+    {
+        public class DropdownEvent : UnityEvent<int> { }
+        public class OptionData
+        {
+            public OptionData(string text) { this.text = text; }
+            public string text { get; set; }
+        }
+
+        public DropdownEvent onValueChanged { get; } = new DropdownEvent();
+        public List<OptionData> options { get; set; } = new List<OptionData>();
+        public void ClearOptions() { options.Clear(); m_Value = 0; }
+        public void AddOptions(List<string> texts) { foreach (var t in texts) options.Add(new OptionData(t)); }
+
+        int m_Value;
+        public int value
+        {
+            get => m_Value;
+            set
+            {
+                if (m_Value == value) return;
+                m_Value = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+    }
+
+    public class TMP_InputField : Selectable
+    {
+        public class OnChangeEvent : UnityEvent<string> { }
+        public class SubmitEvent : UnityEvent<string> { }
+        public OnChangeEvent onValueChanged { get; } = new OnChangeEvent();
+        public SubmitEvent onEndEdit { get; } = new SubmitEvent();
+
+        string m_Text = "";
+        public string text
+        {
+            get => m_Text;
+            set
+            {
+                value ??= "";
+                if (m_Text == value) return;
+                m_Text = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+    }
+}

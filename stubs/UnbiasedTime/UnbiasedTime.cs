@@ -1,0 +1,24 @@
+// Stand-in for the Unbiased Time asset (cheat-proof device time): Now() is the plain system clock.
+using System;
+using UnityEngine;
+
+public class UnbiasedTime : MonoBehaviour
+{
+    static UnbiasedTime instance;
+
+    // Finds the one in the scene or creates it on a new object, as the asset does.
+    public static UnbiasedTime Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = FindObjectOfType<UnbiasedTime>();
+                if (instance == null) instance = new GameObject("UnbiasedTimeSingleton").AddComponent<UnbiasedTime>();
+            }
+            return instance;
+        }
+    }
+
+    public DateTime Now() => DateTime.Now;
+}

@@ -1,0 +1,30 @@
+// Stand-in for UnityEngine.Rigidbody, CharacterJoint and their enums: settings and velocity are kept,
+// MovePosition/MoveRotation move the transform at once; there is no simulation (velocity does not move
+// the body, AddForce only changes velocity as one fixed step of ForceMode.Force on mass 1).
+namespace UnityEngine
+{
+    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
+    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        public bool freezeRotation { get; set; }
+        public RigidbodyInterpolation interpolation { get; set; }
+        public CollisionDetectionMode collisionDetectionMode { get; set; }
+        public Vector3 position => transform.position;
+
+        public void MovePosition(Vector3 position) => transform.position = position;
+        public void MoveRotation(Quaternion rot) => transform.rotation = rot;
+        public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime;
+    }
+
+    public class CharacterJoint : Component
+    {
+        public Rigidbody connectedBody { get; set; }
+        public Vector3 connectedAnchor { get; set; }
+        public bool autoConfigureConnectedAnchor { get; set; } = true;
+    }
+}
