@@ -78,6 +78,7 @@ namespace DG.Tweening
             position = p;
             if (Root.lost || !Root.active) return;
             TweenManager.Invoke(onUpdate);
+            if (!Root.active) return;
             if (!complete) { isComplete = false; return; }
             if (isComplete) return;
             isComplete = true;
