@@ -1,6 +1,6 @@
 // Stand-in for TextMeshPro (TMPro): TMP_Text and its UI/3D text components, TMP_Dropdown,
 // TMP_InputField and TMP_FontAsset. They keep the values the game sets and reads back; setting
-// TMP_Dropdown.value or TMP_InputField.text to a new value fires onValueChanged as in TextMeshPro.
+// TMP_Dropdown.value or TMP_InputField.text to a new value fires onValueChanged as in TextMeshPro. Prefab JSON sets m_text.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -12,7 +12,8 @@ namespace TMPro
 
     public abstract class TMP_Text : MaskableGraphic
     {
-        public virtual string text { get; set; } = "";
+        [SerializeField] string m_text = "";
+        public virtual string text { get => m_text; set => m_text = value; }
         public float fontSize { get; set; } = 36;
         public float alpha
         {

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.AudioSource, AudioClip and UnityEngine.Audio.AudioMixer: no sound. A source
 // counts as playing for its clip's length (unscaled time) after Play/PlayOneShot, or until Stop when
-// looping; the mixer stores the exposed parameters it is given.
+// looping; the mixer stores the exposed parameters it is given. Prefab JSON sets m_audioClip, Loop.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,8 +15,10 @@ namespace UnityEngine
         bool playing, looping;
         float endTime;
 
-        public AudioClip clip { get; set; }
-        public bool loop { get; set; }
+        [SerializeField] AudioClip m_audioClip;
+        [SerializeField] bool Loop;
+        public AudioClip clip { get => m_audioClip; set => m_audioClip = value; }
+        public bool loop { get => Loop; set => Loop = value; }
         public bool mute { get; set; }
         public float volume { get; set; } = 1;
         public bool playOnAwake { get; set; } = true;

@@ -1,12 +1,13 @@
 // Stand-in for UnityEngine.Collider, BoxCollider and SphereCollider: shape data only. Physics' queries
 // read the world shape: a sphere (center, radius * largest scale) or an axis-aligned box (bounds);
-// rotation of boxes is ignored. No contacts or trigger messages are generated.
+// rotation of boxes is ignored. Prefab JSON sets them by Unity's serialized names (m_Radius, m_IsTrigger ...). No contacts or trigger messages are generated.
 namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
+        [SerializeField] bool m_Enabled = true, m_IsTrigger;
+        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
+        public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 
         // World-space box around the collider (a point at the transform for the base class).
         public virtual Bounds bounds => new Bounds { center = transform.position, size = Vector3.zero };
@@ -47,8 +48,9 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
+        [SerializeField] Vector3 m_Center, m_Size = Vector3.one;
+        public Vector3 center { get => m_Center; set => m_Center = value; }
+        public Vector3 size { get => m_Size; set => m_Size = value; }
 
         public override Bounds bounds
         {
@@ -66,8 +68,10 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
+        [SerializeField] Vector3 m_Center;
+        [SerializeField] float m_Radius = 0.5f;
+        public Vector3 center { get => m_Center; set => m_Center = value; }
+        public float radius { get => m_Radius; set => m_Radius = value; }
 
         Vector3 WorldCenter
         {
