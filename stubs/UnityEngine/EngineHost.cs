@@ -57,6 +57,10 @@ namespace UnityEngine
                 if (!mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) Messages.Send(mb, methodName, args);
         }
 
+        /// <summary>Gives the null serialized reference fields of the object's components blank objects (or the scene's
+        /// manager of that type), as Resources does for placeholder prefabs; lets a scene built in code stay short.</summary>
+        public static void FillPlaceholders(GameObject go) => AssetLoader.FillBlanks(go, 0);
+
         // ---------------------------------------------------------------- frame
 
         private static void Frame()
@@ -155,6 +159,7 @@ namespace UnityEngine
             Component c;
             try { c = (Component)Activator.CreateInstance(type, true); }
             catch (Exception e) { Debug.LogException(e.InnerException ?? e); return null; }
+            AssetLoader.FillDefaults(c, 0);
             AttachComponent(go, c, true);
             return c;
         }
@@ -363,7 +368,7 @@ namespace UnityEngine
                 if (c.m_Done || c.m_Owner.m_Destroyed) continue;
                 bool normal = ready == (Func<object, bool>)Ready;
                 if (!ready(c.m_Wait)) continue;
-                if (normal && (Time.frameCount <= c.m_WaitFrame || (c.m_Wait is WaitForSeconds && Time.time < c.m_WaitUntil))) continue;
+                if (normal && (Time.frameCount <= c.m_WaitFrame || (c.m_Wait is WaitForSeconds && Time.time + 1e-4f < c.m_WaitUntil))) continue;
                 Advance(c);
             }
         }
@@ -395,7 +400,7 @@ namespace UnityEngine
             {
                 if (!s_Invokes.Contains(e)) continue;
                 if (e.owner.m_Destroyed) { s_Invokes.Remove(e); continue; }
-                if (Time.time < e.due || !e.owner.m_GameObject.activeInHierarchy) continue;
+                if (Time.time + 1e-4f < e.due || !e.owner.m_GameObject.activeInHierarchy) continue;
                 if (e.rate > 0f) e.due += e.rate; else s_Invokes.Remove(e);
                 Messages.Call(e.owner, e.name, out bool found);
                 if (!found) Debug.LogError($"Trying to Invoke method: {e.owner.GetType().Name}.{e.name} couldn't be called.");
