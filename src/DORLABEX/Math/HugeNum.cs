@@ -682,6 +682,8 @@ namespace DORLABEX.Math
             return a > b || a == b;
         }
 
+        public bool BiggerOrEqu(HugeNum b) { return this >= b; }
+
         /// <summary>
         /// Determines whether a is less than or equal to b.
         /// </summary>
