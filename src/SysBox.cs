@@ -1,5 +1,6 @@
 using DORLABEX.UI;
 using DL.View;
+using DORLABEX.View;
 using FishIdle;
 
 /// <summary>

@@ -8,6 +8,7 @@ using DORLABEX.Logging;
 using DORLABEX.Math;
 using DORLABEX.Util;
 using DL.View;
+using DORLABEX.View;
 using Sirenix.Utilities;
 using TablePlaymaker;
 using UnityEngine;

@@ -11,6 +11,7 @@ using DORLABEX.Advertisement;
 using DORLABEX.EventDispacher;
 using DORLABEX.Util;
 using DL.View;
+using DORLABEX.View;
 using Debug = UnityEngine.Debug;
 using AudioType = DORLABEX.Util.AudioType;
 using DL.Cache;

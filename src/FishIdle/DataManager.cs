@@ -5,6 +5,7 @@ using DORLABEX.Util;
 using DL.UnityExtensions;
 using DL.UnityExtensions.Event;
 using DL.View;
+using DORLABEX.View;
 using FishIdle;
 using Mkey;
 using UnityEngine;

@@ -6,6 +6,7 @@ using DORLABEX.Math;
 using DL.MelravanAdapter;
 using DL.SimpleJSON;
 using DL.View;
+using DORLABEX.View;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using DORLABEX.Util;
 using DL.View;
+using DORLABEX.View;
 using DL.Threading;
 using System.Collections;
 using FishIdle.Language;

@@ -4,6 +4,7 @@ using DORLABEX.EventDispacher;
 using DL.UnityExtensions;
 using DORLABEX.Util;
 using DL.View;
+using DORLABEX.View;
 using DG.Tweening;
 using DORLABEX.UI;
 using UnityEngine;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DORLABEX.UI;
 using DL.View;
+using DORLABEX.View;
 using I2.Loc;
 using TMPro;
 using UnityEngine;

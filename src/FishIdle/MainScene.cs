@@ -1,6 +1,7 @@
 using DORLABEX.Logging;
 using DORLABEX.UI;
 using DL.View;
+using DORLABEX.View;
 using DG.Tweening;
 using FishIdle;
 using UnityEngine;

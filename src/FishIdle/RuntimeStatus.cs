@@ -2,6 +2,7 @@ using DL;
 using DORLABEX.Math;
 using DORLABEX.Util;
 using DL.View;
+using DORLABEX.View;
 using UnityEngine;
 
 namespace FishIdle

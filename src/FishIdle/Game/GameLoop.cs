@@ -7,6 +7,7 @@ using DORLABEX.UI;
 using DL.UnityExtensions;
 using DORLABEX.Util;
 using DL.View;
+using DORLABEX.View;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

@@ -1,6 +1,7 @@
 using DORLABEX.UI;
 using DL.UnityExtensions;
 using DL.View;
+using DORLABEX.View;
 using System.Collections.Generic;
 using UnityEngine;
 using static AI_FlowField;

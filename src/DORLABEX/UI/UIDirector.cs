@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using DORLABEX.Logging;
+using DORLABEX.Util;
+using DORLABEX.View;
+using UnityEngine;
+
+namespace DORLABEX.UI
+{
+    /// <summary>
+    /// Opens and closes the views (panels) by their class name. A view is created on its first
+    /// open from the prefab Resources/DLGUI/&lt;name&gt;, under viewMasterCanvas, named after the
+    /// class, and kept (hidden) after it closes.
+    /// </summary>
+    public class UIDirector : MonoBehaviour
+    {
+        private const string TAG = "UIDirector";
+        private const string VIEW_PATH = "DLGUI/";
+
+        public Canvas viewMasterCanvas;
+
+        private readonly Dictionary<string, ViewScriptBase> _views = new Dictionary<string, ViewScriptBase>();
+
+        /// <summary>
+        /// Does nothing when the view is already open. args reaches the view as _argOpen when it
+        /// is a DynamicObject.
+        /// </summary>
+        public void OpenView(string viewName, object args, bool ignoreAnimation)
+        {
+            ViewScriptBase view = GetView(viewName);
+            if (view == null || view.isOpen)
+            {
+                return;
+            }
+            view.isOpen = true;
+            view._argOpen = args as DynamicObject;
+            view.gameObject.SetActive(true);
+            view.ViewWillOpen();
+            view.ViewDidOpen();
+            ViewScriptBase.onViewOpened.Emit(view);
+        }
+
+        /// <summary>
+        /// Does nothing when the view is not open. The view is hidden before ViewDidClose, so a
+        /// handler of onViewClosed may open it again.
+        /// </summary>
+        public void CloseView(string viewName, object args, bool ignoreAnimation)
+        {
+            ViewScriptBase view;
+            if (!_views.TryGetValue(viewName, out view) || view == null || !view.isOpen)
+            {
+                return;
+            }
+            view.isOpen = false;
+            view.ViewWillClose();
+            view.gameObject.SetActive(false);
+            view.ViewDidClose();
+            ViewScriptBase.onViewClosed.Emit(view);
+        }
+
+        public void ToggleView(string viewName, object argsOpen, object argsClose, bool ignoreAnimation)
+        {
+            ViewScriptBase view;
+            if (_views.TryGetValue(viewName, out view) && view != null && view.isOpen)
+            {
+                CloseView(viewName, argsClose, ignoreAnimation);
+            }
+            else
+            {
+                OpenView(viewName, argsOpen, ignoreAnimation);
+            }
+        }
+
+        private ViewScriptBase GetView(string viewName)
+        {
+            ViewScriptBase view;
+            if (_views.TryGetValue(viewName, out view) && view != null)
+            {
+                return view;
+            }
+            GameObject prefab = Resources.Load<GameObject>(VIEW_PATH + viewName);
+            if (prefab == null)
+            {
+                TLog.Error(TAG, "View prefab not found: " + VIEW_PATH + viewName);
+                return null;
+            }
+            GameObject go = Instantiate(prefab, viewMasterCanvas.transform);
+            go.name = viewName;
+            view = go.GetComponent<ViewScriptBase>();
+            if (view == null)
+            {
+                TLog.Error(TAG, "No ViewScriptBase on view: " + viewName);
+                Destroy(go);
+                return null;
+            }
+            view.director = this;
+            _views[viewName] = view;
+            view.ViewDidLoad();
+            return view;
+        }
+    }
+}
