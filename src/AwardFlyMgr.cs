@@ -1,6 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using DORLABEX.Cache;
+using DL.Cache;
 using DORLABEX.Util;
 using FishIdle;
 

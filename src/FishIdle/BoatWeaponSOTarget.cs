@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DORLABEX.Cache;
+using DL.Cache;
 using DORLABEX.Util;
 
 namespace FishIdle

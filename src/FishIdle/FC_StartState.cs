@@ -1,6 +1,7 @@
 using System;
 using DORLABEX.Math;
 using DORLABEX.Util;
+using DL.UnityExtensions;
 
 namespace FishIdle
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DORLABEX.EventDispacher;
 using DL.UnityExtensions.UnityEngineExtensions;
+using DL.UnityExtensions;
 using UnityEngine;
 
 namespace FishIdle

@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using UnityEngine;
 using DORLABEX.Cache;
+using DL.Cache;
 
 namespace FishIdle
 {

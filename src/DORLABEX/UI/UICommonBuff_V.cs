@@ -10,6 +10,7 @@ using DORLABEX.Math;
 using DORLABEX.EventDispacher;
 using DORLABEX.Advertisement;
 using DORLABEX.Util;
+using DL.UnityExtensions;
 
 namespace DORLABEX.UI
 {

@@ -9,6 +9,7 @@ using DORLABEX.EventDispacher;
 using DORLABEX.Advertisement;
 using DORLABEX.Util;
 using DORLABEX.UnityExtensions;
+using DL.UnityExtensions;
 
 namespace DORLABEX.UI
 {

@@ -5,6 +5,7 @@ using FishIdle;
 using TMPro;
 using UnityEngine;
 using DORLABEX.UnityExtensions;
+using DL.UnityExtensions;
 using DORLABEX.Advertisement;
 using DORLABEX.EventDispacher;
 using DORLABEX.Math;

@@ -4,6 +4,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DORLABEX.UnityExtensions;
+using DL.UnityExtensions;
 using DORLABEX.Math;
 using DORLABEX.View;
 

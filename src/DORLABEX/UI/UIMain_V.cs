@@ -5,6 +5,7 @@ using DG.Tweening;
 using DORLABEX;
 using DORLABEX.Advertisement;
 using DORLABEX.Cache;
+using DL.Cache;
 using DORLABEX.EventDispacher;
 using DORLABEX.Math;
 using DORLABEX.Signal;

@@ -1,5 +1,6 @@
 using DORLABEX.EventDispacher;
 using DORLABEX.UnityExtensions;
+using DL.UnityExtensions;
 using DORLABEX.Util;
 using DORLABEX.View;
 using FishIdle;

@@ -1,4 +1,5 @@
 using DORLABEX.UnityExtensions;
+using DL.UnityExtensions;
 using DORLABEX.Util;
 using DORLABEX.View;
 using FishIdle;

@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using DORLABEX.EventDispacher;
 using DORLABEX.Logging;
 using DORLABEX.UnityExtensions;
+using DL.UnityExtensions;
 using DORLABEX.Util;
 using DORLABEX.View;
 using UnityEngine;

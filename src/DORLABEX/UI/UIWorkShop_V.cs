@@ -3,6 +3,7 @@ using DORLABEX.EventDispacher;
 using DORLABEX.Logging;
 using DORLABEX.Math;
 using DORLABEX.UnityExtensions;
+using DL.UnityExtensions;
 using DORLABEX.Util;
 using FishIdle;
 using UnityEngine;

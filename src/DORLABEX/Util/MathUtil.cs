@@ -7,7 +7,7 @@ namespace DORLABEX.Util
 {
     public static class MathUtil
     {
-        public static bool IsInRange(int value, int min, int max)
+        public static bool IsInRange(this int value, int min, int max)
         {
             // A reversed range is logged and treated as containing nothing, even when value equals
             // both bounds.
@@ -246,7 +246,7 @@ namespace DORLABEX.Util
         /// <summary>
         /// Unlike RandomPick, the bool tells an empty source apart from a picked default value.
         /// </summary>
-        public static bool RandomChoice<T>(List<T> source, out T result)
+        public static bool RandomChoice<T>(this List<T> source, out T result)
         {
             if (source == null || source.Count == 0)
             {

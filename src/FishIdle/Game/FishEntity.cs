@@ -1,4 +1,5 @@
 using DORLABEX.Cache;
+using DL.Cache;
 using DORLABEX.Math;
 using DORLABEX.Util;
 using UnityEngine;

@@ -5,6 +5,7 @@ using DORLABEX.Math;
 using DORLABEX.Util;
 using FishIdle.Game;
 using DORLABEX.UnityExtensions;
+using DL.UnityExtensions;
 using DORLABEX.Tweening;
 
 namespace FishIdle.Game

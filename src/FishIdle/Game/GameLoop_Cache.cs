@@ -1,5 +1,6 @@
 using DORLABEX.UI;
 using DL.UnityExtensions;
+using DL.Collections;
 using DL.View;
 using DORLABEX.View;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 using DORLABEX.LocalRecord;
 using DORLABEX;
 using DORLABEX.MelravanAdapter;
+using DL.MelravanAdapter;
 using System.Collections;
 using DG.Tweening;
 

@@ -1,4 +1,5 @@
 using DORLABEX.UnityExtensions;
+using DL.UnityExtensions;
 using DG.Tweening;
 using UnityEngine;   
 
