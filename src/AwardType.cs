@@ -7,5 +7,6 @@ public enum AwardType
     Gold,
     Gem,
     Fish,
-    Crystal
+    Crystal,
+    UnKnow
 }

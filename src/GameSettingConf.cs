@@ -30,6 +30,8 @@ public class GameSettingConf : ScriptableObject
         this.CLog("待补充方法体");
         return new GameObject();
     }
+
+    void CLog(string content) => content.CLog();
 }
 
 

@@ -12,7 +12,7 @@ using DORLABEX.EventDispacher;
 using DORLABEX.Util;
 using DL.View;
 using Debug = UnityEngine.Debug;
-using AudioType = DORLABEX.Util.AudioType;
+using AudioType = FishIdle.AudioType;
 using DL.Cache;
 using DORLABEX.Math;
 using DORLABEX.UI;

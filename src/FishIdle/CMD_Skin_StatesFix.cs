@@ -27,7 +27,7 @@ namespace FishIdle
 
                 // Only locked skins without an unlock condition change: a skin with no token
                 // becomes owned, any other becomes not owned.
-                if (booatState == SkinState._1_Lock && info.unlockType == UnlockType.None)
+                if (booatState == SkinState._1_Lock && info.unlockType == UnLockType._0_NONE)
                 {
                     SkinState newState = SkinState._2_NotOwn;
                     if (info.tokenType == TokenType.None)

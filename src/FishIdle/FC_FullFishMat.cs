@@ -1,6 +1,6 @@
 namespace FishIdle
 {
-    public class FC_FullFishMat : FC_BaseState
+    public class FC_FullFishMat : FC_BaseState, FSM.IState<FCStateId>
     {
         public FC_FullFishMat(FactoryWorkCtr ctr) : base(ctr) { }
 

@@ -3,7 +3,7 @@ using DL.UnityExtensions;
 
 namespace FishIdle
 {
-    public class FC_NoFishState : FC_BaseState
+    public class FC_NoFishState : FC_BaseState, FSM.IState<FCStateId>
     {
         public FC_NoFishState(FactoryWorkCtr ctr) : base(ctr) { }
 

@@ -4,7 +4,7 @@ using DORLABEX.Util;
 
 namespace FishIdle
 {
-    public class FC_StartState : FC_BaseState
+    public class FC_StartState : FC_BaseState, FSM.IState<FCStateId>
     {
         public FC_StartState(FactoryWorkCtr ctr) : base(ctr) { }
 

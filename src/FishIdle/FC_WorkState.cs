@@ -4,7 +4,7 @@ using DORLABEX.Math;
 
 namespace FishIdle
 {
-    public class FC_WorkState : FC_BaseState
+    public class FC_WorkState : FC_BaseState, FSM.IState<FCStateId>
     {
         private float cd;
 

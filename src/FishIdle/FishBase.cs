@@ -1,6 +1,7 @@
 using System;
 using DORLABEX.Util;
 using UnityEngine;
+using TargetType = FishIdle.CinemachineCtr.TargetType;
 
 namespace FishIdle
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using TargetType = FishIdle.CinemachineCtr.TargetType;
 using UnityEngine.Serialization;
 
 namespace FishIdle

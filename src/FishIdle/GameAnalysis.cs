@@ -82,7 +82,11 @@ namespace FishIdle
         /// <summary>
         /// 游戏初始化。
         /// </summary>
-        public static void melravan_game_init(int initid, string initname, int initresult)
+        public enum GameInitEvent { st_EngineInited = 1, st_LauncherInited = 2 }
+
+        public static void melravan_game_init(GameInitEvent initid, string initname, int initresult) => melravan_game_init((int)initid, initname, initresult);
+
+        public static void melravan_game_init(int initid, string initname, int initresult = 0)
         {
             JSONObject jsonObject = GetJsonObject();
 

@@ -80,6 +80,17 @@ namespace FishIdle
             return this;
         }
         
+        /// <summary>
+        /// Writes and saves the value (the setter), then announces it when board is true.
+        /// </summary>
+        public void Set(T value, bool board = true)
+        {
+            this.value = value;
+            if (board)
+            {
+                Board();
+            }
+        }
     }
 
 

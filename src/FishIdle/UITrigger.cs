@@ -129,7 +129,7 @@ namespace FishIdle
 
             if( !string.IsNullOrEmpty( viewName ) )
             {
-                DORLABEX.UI.MainScene.OpenPanel( viewName );
+                MainScene.OpenPanel( viewName );
             }
         }
 
@@ -196,7 +196,7 @@ namespace FishIdle
 
             if( !string.IsNullOrEmpty( viewName ) )
             {
-                DORLABEX.UI.MainScene.ClosePanel( viewName );
+                MainScene.ClosePanel( viewName );
             }
         }
 

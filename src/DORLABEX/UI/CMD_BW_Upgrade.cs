@@ -4,7 +4,7 @@ using FishIdle;
 
 namespace DORLABEX.UI
 {
-    public class CMD_BW_Upgrade 
+    public class CMD_BW_Upgrade : ICMD
     {
        
         /// <summary>

@@ -22,6 +22,7 @@ namespace FishIdle.Game
         [System.Flags]
         public enum EntityFlags
         {
+            None = 0,
             OffScreen = 1 << 1,
             OffSafeArea = 1 << 4,
             Hibernated = 1 << 5,
