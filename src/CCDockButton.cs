@@ -3,6 +3,7 @@ using UnityEngine.EventSystems;
 using System.Collections;
 using DG.Tweening;
 using DL.UnityExtensions;
+using FishIdle;
 
 public class CCDockButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
 {

@@ -6,6 +6,7 @@ using DL.Saving;
 using DORLABEX.Util;
 using System.Diagnostics;
 using FishIdle.Game;
+using FishIdle;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;

@@ -8,3 +8,7 @@ namespace AudioChoice { }
 namespace TablePlaymaker { }
 namespace DC { }
 namespace Mkey { }
+
+// Types that some scripts import with `using static` but never use; their origin is unknown too.
+public static class AI_FlowField { }
+public static class AIMove { }

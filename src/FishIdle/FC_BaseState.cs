@@ -1,4 +1,5 @@
 using DL;
+using EventDispacher = DORLABEX.EventDispacher;
 using DORLABEX.Math;
 using DORLABEX.Util;
 using FishIdle.FSM;

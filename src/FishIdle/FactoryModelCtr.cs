@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using DL;
+using EventDispacher = DORLABEX.EventDispacher;
 using DORLABEX.Math;
 using DORLABEX.Util;
 using UnityEngine;

@@ -218,7 +218,7 @@ namespace FishIdle
             GameAnalysis.melravan_game_logout((int)UnityEngine.Time.unscaledTime);
 
             GlobalEvent.OnApplicationQuitEvent.Emit();
-            FishIdle.ExtentionFun.CLog("游戏退出");
+            ExtentionFun.CLog("游戏退出");
         }
 
         private static void OnCrossDays(System.DateTime now)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DORLABEX.Util;
+using DORLABEX.Math;
 using System;
 using System.Linq;
 

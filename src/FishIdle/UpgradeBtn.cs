@@ -1,5 +1,6 @@
 using DG.Tweening; 
 using DL;
+using EventDispacher = DORLABEX.EventDispacher;
 using DORLABEX.Math;
 using DORLABEX.UI;
 using DORLABEX.Util;

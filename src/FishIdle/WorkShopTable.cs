@@ -4,6 +4,7 @@ using System.Linq;
 using DL;
 using DL.Cache;
 using DORLABEX.Math;
+using DORLABEX.Logging;
 using DORLABEX.UI;
 using DORLABEX.Util;
 using UnityEngine;

@@ -13,7 +13,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using static AI_FlowField;
-using static FishMoveEnv;
+using static FishIdle.FishMoveEnv;
 
 namespace FishIdle.Game
 {
