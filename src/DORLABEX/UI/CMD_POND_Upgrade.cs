@@ -9,7 +9,7 @@ namespace DORLABEX.UI
         private int count = 0;
         private bool isDouble = false;
 
-        public CMD_POND_Upgrade(int count, bool isDouble)
+        public CMD_POND_Upgrade(int count, bool isDouble = false)
         {
             this.count = count;
             this.isDouble = isDouble;
