@@ -5,7 +5,7 @@ using DL.UnityExtensions;
 
 namespace FishIdle
 {
-    public class FC_StartState : FC_BaseState
+    public class FC_StartState : FC_BaseState, FSM.IState<FCStateId>
     {
         public FC_StartState(FactoryWorkCtr ctr) : base(ctr) { }
 
