@@ -13,7 +13,7 @@ using DORLABEX.Util;
 using DL.View;
 using DORLABEX.View;
 using Debug = UnityEngine.Debug;
-using AudioType = DORLABEX.Util.AudioType;
+using AudioType = FishIdle.AudioType;
 using DL.Cache;
 using DORLABEX.Math;
 using DORLABEX.UI;
