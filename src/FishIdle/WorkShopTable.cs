@@ -7,6 +7,7 @@ using DORLABEX.Math;
 using DORLABEX.Logging;
 using DORLABEX.UI;
 using DORLABEX.Util;
+using Util = DORLABEX.Util;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using Sirenix.Utilities;
