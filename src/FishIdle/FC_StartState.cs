@@ -1,10 +1,11 @@
 using System;
 using DORLABEX.Math;
 using DORLABEX.Util;
+using DL.UnityExtensions;
 
 namespace FishIdle
 {
-    public class FC_StartState : FC_BaseState
+    public class FC_StartState : FC_BaseState, FSM.IState<FCStateId>
     {
         public FC_StartState(FactoryWorkCtr ctr) : base(ctr) { }
 

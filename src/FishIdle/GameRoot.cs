@@ -1,6 +1,7 @@
 using DG.Tweening;
 using DORLABEX.Util;
 using DL.View;
+using DORLABEX.View;
 using DL.Threading;
 using System.Collections;
 using FishIdle.Language;
@@ -218,7 +219,7 @@ namespace FishIdle
             GameAnalysis.melravan_game_logout((int)UnityEngine.Time.unscaledTime);
 
             GlobalEvent.OnApplicationQuitEvent.Emit();
-            FishIdle.ExtentionFun.CLog("游戏退出");
+            ExtentionFun.CLog("游戏退出");
         }
 
         private static void OnCrossDays(System.DateTime now)

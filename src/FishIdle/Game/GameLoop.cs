@@ -7,13 +7,14 @@ using DORLABEX.UI;
 using DL.UnityExtensions;
 using DORLABEX.Util;
 using DL.View;
+using DORLABEX.View;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using static AI_FlowField;
-using static FishMoveEnv;
+using static FishIdle.FishMoveEnv;
 
 namespace FishIdle.Game
 {
