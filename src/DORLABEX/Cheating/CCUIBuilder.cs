@@ -102,9 +102,9 @@ namespace DORLABEX.Cheating
         public string kind;
         public string viewName;
         public string title;
-        public object value;
-        public object[] options;
-        public string[] labels;
+        public object value { get; set; }
+        public object[] options { get; set; }
+        public string[] labels { get; set; }
         public int fontSize;
         public Color color = UnityEngine.Color.white;
         public float preferredHeight;
