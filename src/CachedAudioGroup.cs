@@ -27,7 +27,7 @@ public class CachedAudioGroup
         _cache = cache;
     }
 
-    public AudioObject PlayOneShot(AudioClip clip, bool mute)
+    public AudioObject PlayOneShot(AudioClip clip, bool mute = false)
     {
         var curTime = Time.unscaledTime;
         if (minPlayInterval > 0f) {

@@ -24,12 +24,12 @@ namespace FishIdle
 
         public LazySignal<I> OnValueChangedTrigger;
 
-        public IndexProperty(System.Func<I, bool> isExit, System.Func<I, V> getFunc, System.Action<I, V> setAction, System.Func<I, V> defValueAction)
+        public IndexProperty(System.Func<I, bool> exists, System.Func<I, V> get, System.Action<I, V> set, System.Func<I, V> fallback)
         {
-            this.GetFunc = getFunc;
-            this.IsExit = isExit;
-            this.DefValueAction = defValueAction;
-            this.SetAction = setAction;
+            this.GetFunc = get;
+            this.IsExit = exists;
+            this.DefValueAction = fallback;
+            this.SetAction = set;
         }
 
         public bool Exit(I i)
@@ -95,7 +95,7 @@ namespace FishIdle
         /// <summary>
         /// 这个必须防止有值
         /// </summary>
-        public IndexHugeNumProperty(System.Func<I, bool> isExit, System.Func<I, DORLABEX.Math.HugeNum> getFunc, System.Action<I, DORLABEX.Math.HugeNum> setAction, System.Func<I, DORLABEX.Math.HugeNum> defValueAction) : base(isExit, getFunc, setAction, defValueAction)
+        public IndexHugeNumProperty(System.Func<I, bool> exists, System.Func<I, DORLABEX.Math.HugeNum> get, System.Action<I, DORLABEX.Math.HugeNum> set, System.Func<I, DORLABEX.Math.HugeNum> fallback) : base(exists, get, set, fallback)
         {}
 
         public DORLABEX.Math.HugeNum Add(I i, DORLABEX.Math.HugeNum value, bool board = true)

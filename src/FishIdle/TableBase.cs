@@ -79,7 +79,7 @@ namespace FishIdle
         {
             return new T0[0];
         }
-        public static bool DisplayDialog(string title, string message, string ok, string cancel = "")
+        public static bool DisplayDialog(string title, string message, string ok = "", string cancel = "")
         {
             Debug.LogError(message);
             return true;
