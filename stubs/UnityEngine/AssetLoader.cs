@@ -97,7 +97,7 @@ namespace UnityEngine
 
         internal static GameObject Placeholder(string name, Type wanted)
         {
-            var go = new GameObject(name, true);
+            var go = new GameObject(name, true) { m_IsPlaceholder = true };
             var own = FindType(name, typeof(MonoBehaviour));
             if (own != null) EngineHost.AddComponent(go, own);
             if (typeof(Component).IsAssignableFrom(wanted) && !wanted.IsAbstract && go.GetComponent(wanted) == null) EngineHost.AddComponent(go, wanted);
@@ -107,15 +107,19 @@ namespace UnityEngine
 
         /// <summary>Gives each null serialized reference field of the object's components a blank object (3 levels deep),
         /// or the object of that type that lives in a loaded scene (a game manager).</summary>
-        internal static void FillBlanks(GameObject go, int level)
+        internal static void FillBlanks(GameObject go, int level, bool refreshOnly = false)
         {
             if (level >= 3) return;
+            if (refreshOnly) foreach (var ch in go.m_Transform.m_Children.ToArray()) FillBlanks(ch.m_GameObject, level + 1, true);
             foreach (var c in go.m_Components.ToArray())
             {
                 if (c is Transform) continue;
                 foreach (var f in Cloner.Fields(c.GetType()))
                 {
-                    if (!Cloner.IsSerialized(f) || f.GetValue(c) != null || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                    if (!Cloner.IsSerialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                    var cur = f.GetValue(c) as Object;
+                    if (!(cur is null) && !(cur.m_Destroyed && refreshOnly)) continue;   // a manager of a former boot: look again
+                    if (refreshOnly && cur is null) continue;
                     var ft = f.FieldType;
                     object value = null;
                     if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))

@@ -19,7 +19,9 @@ namespace UnityEngine
             var srcGo = original as GameObject ?? (original as Component)?.m_GameObject;
             if (srcGo == null)
             {
-                var copy = original.RawClone();
+                Object copy;
+                try { copy = (Object)Activator.CreateInstance(original.GetType(), true); CopyFields(original, copy, new Dictionary<Object, Object>()); }
+                catch (MissingMethodException) { copy = original.RawClone(); }
                 copy.name = original.name + "(Clone)";
                 if (copy is ScriptableObject so) ScriptableObject.Wake(so);
                 return copy;
@@ -30,6 +32,7 @@ namespace UnityEngine
             var root = CloneTree(srcGo, map, pairs);
             foreach (var (src, dst) in pairs) CopyFields(src, dst, map);
             root.name = srcGo.name + "(Clone)";
+            if (srcGo.m_IsPlaceholder) AssetLoader.FillBlanks(root, 0, true);
 
             var t = root.m_Transform;
             var st = srcGo.m_Transform;

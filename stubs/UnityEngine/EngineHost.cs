@@ -32,12 +32,13 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        /// <summary>Unloads every object (OnDisable/OnDestroy run), clears scenes, queues and Time, so a test can boot again.</summary>
+        /// <summary>Unloads every scene object (OnDisable/OnDestroy run), clears scenes, queues, the Resources cache and Time,
+        /// so a test can boot again. Loaded assets stay valid (game statics may hold them), as in the engine.</summary>
         public static void Reset()
         {
-            foreach (var go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null) DestroyNow(go);
-            foreach (var go in s_Objects.ToArray()) go.m_Destroyed = true;
-            s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokes.Clear();
+            foreach (var go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null && !go.m_IsAsset) DestroyNow(go);
+            s_Objects.RemoveAll(go => go.m_Destroyed); s_Behaviours.RemoveAll(mb => mb.m_Destroyed);  // assets outlive a boot
+            s_Coroutines.Clear(); s_Invokes.Clear();
             s_DestroyQueue.Clear(); s_TimedDestroys.Clear(); s_Scenes.Clear(); s_PendingLoads.Clear(); s_PendingUnloads.Clear();
             s_Building = s_DontDestroy = null;
             Resources.ClearCache();

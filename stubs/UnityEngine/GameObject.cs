@@ -10,6 +10,7 @@ namespace UnityEngine
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;            // prefab template / placeholder: never active in a scene
+        internal bool m_IsPlaceholder;      // blank placeholder made by Resources
         internal SceneData m_Scene;         // meaningful on root objects
         internal Transform m_Transform;
 
@@ -50,6 +51,11 @@ namespace UnityEngine
                 }
                 return false;
             }
+        }
+        /// <summary>activeSelf of this object and all its parents (prefab templates included, unlike activeInHierarchy).</summary>
+        internal bool ActiveInTree
+        {
+            get { for (var t = m_Transform; t != null; t = t.m_Parent) if (!t.m_GameObject.m_ActiveSelf) return false; return true; }
         }
         public Scene scene => new Scene(m_Transform.root.m_GameObject.m_Scene);
         public bool CompareTag(string tag) => this.tag == tag;
@@ -94,13 +100,13 @@ namespace UnityEngine
         {
             var l = new List<T>();
             for (var t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.m_GameObject.activeInHierarchy) t.m_GameObject.CollectComponents(l, false, true);
+                if (includeInactive || t.m_GameObject.ActiveInTree) t.m_GameObject.CollectComponents(l, false, true);
             return l.ToArray();
         }
 
         internal void CollectComponents<T>(List<T> list, bool recurse, bool includeInactive)
         {
-            if (recurse && !includeInactive && !activeInHierarchy) return;
+            if (recurse && !includeInactive && !ActiveInTree) return;
             foreach (var c in m_Components) if (!c.m_Destroyed && c is T t) list.Add(t);
             if (!recurse) return;
             foreach (var child in m_Transform.m_Children) child.m_GameObject.CollectComponents(list, true, includeInactive);
