@@ -173,7 +173,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 s_Behaviours.Add(mb);
-                if (wake && go.activeInHierarchy) WakeBehaviour(mb);
+                if (wake && go.activeInHierarchy && s_Building == null) WakeBehaviour(mb);
             }
         }
 
@@ -207,6 +207,7 @@ namespace UnityEngine
         /// <summary>The GameObject became active in the hierarchy: pending Awake, then OnEnable, down the hierarchy.</summary>
         internal static void Wake(GameObject go)
         {
+            if (s_Building != null) return;   // a scene being loaded wakes when its builder returns, as in the engine
             foreach (var c in go.m_Components.ToArray())
                 if (c is MonoBehaviour mb && !mb.m_Destroyed && go.activeInHierarchy) WakeBehaviour(mb);
             foreach (var ch in go.m_Transform.m_Children.ToArray())
@@ -448,6 +449,9 @@ namespace UnityEngine
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { s_Building = prev; data.isLoaded = true; }
+            var roots = new List<GameObject>();
+            CollectRoots(data, roots);
+            foreach (var go in roots) if (go.activeInHierarchy && !go.m_Destroyed) Wake(go);
         }
 
         internal static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)

@@ -1,0 +1,90 @@
+// Builds the game's scenes in code, as the engine loads them from its build list (see ../shared/jobs.md, "Boot").
+using System;
+using System.Collections.Generic;
+using DORLABEX.UI;
+using FishIdle;
+using FishIdle.Game;
+using UnityEngine;
+
+namespace Example
+{
+    public static class SceneBuilder
+    {
+        /// <summary>Registers both scenes and loads "LauncherScene"; its Launcher loads "MainScene".</summary>
+        public static void Boot()
+        {
+            EngineHost.RegisterScene("LauncherScene", BuildLauncherScene);
+            EngineHost.RegisterScene("MainScene", BuildMainScene);
+            EngineHost.LoadScene("LauncherScene");
+        }
+
+        public static void BuildLauncherScene()
+        {
+            var go = new GameObject("Launcher");
+            var launcher = go.AddComponent<Launcher>();
+            launcher.canvasGroupBg = new GameObject("Bg").AddComponent<CanvasGroup>();
+            launcher.canvasGroupBg.transform.SetParent(go.transform);
+            launcher.actionDuration = 0.3f;
+        }
+
+        /// <summary>The objects of "MainScene" in the boot order: the engine wakes them in this order once the builder returns.</summary>
+        public static void BuildMainScene()
+        {
+            var all = new List<GameObject>();
+            GameObject Make(string name, Transform parent, params Type[] components)
+            {
+                var go = new GameObject(name);
+                if (parent != null) go.transform.SetParent(parent, false);
+                foreach (var t in components) go.AddComponent(t);
+                if (parent == null) all.Add(go);
+                return go;
+            }
+
+            var mainScene = Make("MainScene", null, typeof(MainScene));
+            var director = Make("UIDirector", mainScene.transform, typeof(UIDirector)).GetComponent<UIDirector>();
+            var uiCamera = Make("UICamera", mainScene.transform, typeof(Camera));
+            uiCamera.tag = "UICamera";
+            var canvas = Make("Canvas", director.transform, typeof(RectTransform), typeof(Canvas)).GetComponent<Canvas>();
+            canvas.worldCamera = uiCamera.GetComponent<Camera>();
+            director.viewMasterCanvas = canvas;
+            Make("UIWorld2UI_V", director.transform, typeof(RectTransform));
+
+            Make("GameRoot", null, typeof(GameRoot));
+            var camera = Make("Main Camera", null, typeof(Camera));
+            camera.tag = "MainCamera";
+            camera.transform.position = new Vector3(0f, 60f, -45f);
+            camera.transform.LookAt(Vector3.zero);
+            var mgrSo = Make("MgrSO", null, typeof(MgrSO)).GetComponent<MgrSO>();
+            mgrSo.csvTablesSo = Resources.Load<TotalCSVTablesSO>(nameof(TotalCSVTablesSO));
+            mgrSo.totalAssetSo = Resources.Load<TotalAssetSO>(nameof(TotalAssetSO));
+            mgrSo.totalConfSO = Resources.Load<TotalConfSO>(nameof(TotalConfSO));
+
+            foreach (var t in new[] { typeof(PlayerData), typeof(AdBuffManager), typeof(MgrBuff), typeof(FishMananger),
+                         typeof(BrivaRioController), typeof(CinemachineCtr), typeof(BoatCtr), typeof(PlayerCtr),
+                         typeof(CustomFloatingJoystick), typeof(FishingBarMgr), typeof(AudioMgr), typeof(GuideManager) })
+                Make(t.Name, null, t);
+            Make("BoatStopPoint", null).tag = "BoatStopPoint";
+
+            var factory = Make("Factory", null, typeof(WorkInfoRefs), typeof(FactoryWorkCtr), typeof(FactoryModelCtr));
+            for (int id = 1; id <= 3; id++)
+            {
+                var ws = Make("WorkShop" + id, null, typeof(WorkInfoRefs), typeof(WSWorkCtr));
+                ws.GetComponent<WSWorkCtr>().ws_id = id;
+            }
+            foreach (Building_Type type in Enum.GetValues(typeof(Building_Type)))
+            {
+                if (type == Building_Type.None) continue;
+                Make("Trigger_" + type, null, typeof(BoxCollider), typeof(UITrigger)).GetComponent<UITrigger>().m_BuildingType = type;
+            }
+            Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger));
+            Make("BoatWeapon", null, typeof(SphereCollider), typeof(WeaponCtr));
+            foreach (var t in new[] { typeof(GuideStep1_Input), typeof(GuideStep2_PushFish), typeof(GuideStep3_Sell),
+                         typeof(GuideStep4_Land), typeof(GuideStep5_BoatWeapon), typeof(GuideStep6_PondHouse), typeof(GuideStep7_WorkShop) })
+                Make(t.Name, null, t);
+            Make("CheatPanel", null, typeof(CheatPanel));
+            Make("CheatBtn", null, typeof(CheatBtn));
+
+            foreach (var go in all) EngineHost.FillPlaceholders(go);
+        }
+    }
+}
