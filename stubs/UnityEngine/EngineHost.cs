@@ -32,12 +32,13 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        /// <summary>Unloads every object (OnDisable/OnDestroy run), clears scenes, queues and Time, so a test can boot again.</summary>
+        /// <summary>Unloads every scene object (OnDisable/OnDestroy run), clears scenes, queues, the Resources cache and Time,
+        /// so a test can boot again. Loaded assets stay valid (game statics may hold them), as in the engine.</summary>
         public static void Reset()
         {
-            foreach (var go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null) DestroyNow(go);
-            foreach (var go in s_Objects.ToArray()) go.m_Destroyed = true;
-            s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokes.Clear();
+            foreach (var go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null && !go.m_IsAsset) DestroyNow(go);
+            s_Objects.RemoveAll(go => go.m_Destroyed); s_Behaviours.RemoveAll(mb => mb.m_Destroyed);  // assets outlive a boot
+            s_Coroutines.Clear(); s_Invokes.Clear();
             s_DestroyQueue.Clear(); s_TimedDestroys.Clear(); s_Scenes.Clear(); s_PendingLoads.Clear(); s_PendingUnloads.Clear();
             s_Building = s_DontDestroy = null;
             Resources.ClearCache();
@@ -172,7 +173,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 s_Behaviours.Add(mb);
-                if (wake && go.activeInHierarchy) WakeBehaviour(mb);
+                if (wake && go.activeInHierarchy && s_Building == null) WakeBehaviour(mb);
             }
         }
 
@@ -206,6 +207,7 @@ namespace UnityEngine
         /// <summary>The GameObject became active in the hierarchy: pending Awake, then OnEnable, down the hierarchy.</summary>
         internal static void Wake(GameObject go)
         {
+            if (s_Building != null) return;   // a scene being loaded wakes when its builder returns, as in the engine
             foreach (var c in go.m_Components.ToArray())
                 if (c is MonoBehaviour mb && !mb.m_Destroyed && go.activeInHierarchy) WakeBehaviour(mb);
             foreach (var ch in go.m_Transform.m_Children.ToArray())
@@ -447,6 +449,9 @@ namespace UnityEngine
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { s_Building = prev; data.isLoaded = true; }
+            var roots = new List<GameObject>();
+            CollectRoots(data, roots);
+            foreach (var go in roots) if (go.activeInHierarchy && !go.m_Destroyed) Wake(go);
         }
 
         internal static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
