@@ -5,6 +5,7 @@ using DORLABEX.UI;
 using FishIdle;
 using FishIdle.Game;
 using UnityEngine;
+using static UnityEngine.Object;
 
 namespace Example
 {
@@ -49,8 +50,8 @@ namespace Example
             director.viewMasterCanvas = canvas;
             Make("UIWorld2UI_V", director.transform, typeof(RectTransform));
 
-            Make("GameRoot", null, typeof(GameRoot));
-            var camera = Make("Main Camera", null, typeof(Camera));
+            var gameRoot = Make("GameRoot", null, typeof(GameRoot));
+            var camera = Make("Main Camera", gameRoot.transform, typeof(Camera));
             camera.tag = "MainCamera";
             camera.transform.position = new Vector3(0f, 60f, -45f);
             camera.transform.LookAt(Vector3.zero);
@@ -61,8 +62,10 @@ namespace Example
 
             foreach (var t in new[] { typeof(PlayerData), typeof(AdBuffManager), typeof(MgrBuff), typeof(FishMananger),
                          typeof(BrivaRioController), typeof(CinemachineCtr), typeof(BoatCtr), typeof(PlayerCtr),
-                         typeof(CustomFloatingJoystick), typeof(FishingBarMgr), typeof(AudioMgr), typeof(GuideManager) })
+                         typeof(FishingBarMgr), typeof(AudioMgr), typeof(GuideManager) })
                 Make(t.Name, null, t);
+            Make("Player", FindObjectOfType<PlayerCtr>().transform, typeof(Animator));
+            Make(nameof(CustomFloatingJoystick), canvas.transform, typeof(RectTransform), typeof(CustomFloatingJoystick));
             Make("BoatStopPoint", null).tag = "BoatStopPoint";
 
             var factory = Make("Factory", null, typeof(WorkInfoRefs), typeof(FactoryWorkCtr), typeof(FactoryModelCtr));
