@@ -173,7 +173,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 s_Behaviours.Add(mb);
-                if (wake && go.activeInHierarchy) WakeBehaviour(mb);
+                if (wake && go.activeInHierarchy && !Deferred(go)) WakeBehaviour(mb);
             }
         }
 
@@ -207,11 +207,15 @@ namespace UnityEngine
         /// <summary>The GameObject became active in the hierarchy: pending Awake, then OnEnable, down the hierarchy.</summary>
         internal static void Wake(GameObject go)
         {
+            if (Deferred(go)) return;
             foreach (var c in go.m_Components.ToArray())
                 if (c is MonoBehaviour mb && !mb.m_Destroyed && go.activeInHierarchy) WakeBehaviour(mb);
             foreach (var ch in go.m_Transform.m_Children.ToArray())
                 if (ch.m_GameObject.m_ActiveSelf && go.activeInHierarchy) Wake(ch.m_GameObject);
         }
+
+        /// <summary>While a scene is built, its objects wait: they wake in creation order when the builder returns, as in a scene load.</summary>
+        private static bool Deferred(GameObject go) => s_Building != null && go.m_Transform.root.m_GameObject.m_Scene == s_Building;
 
         /// <summary>The GameObject became inactive in the hierarchy: OnDisable, coroutines stop.</summary>
         internal static void Sleep(GameObject go)
@@ -448,6 +452,8 @@ namespace UnityEngine
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { s_Building = prev; data.isLoaded = true; }
+            foreach (var go in s_Objects.ToArray())
+                if (!go.m_Destroyed && go.m_Transform.m_Parent == null && go.m_Scene == data && go.activeInHierarchy) Wake(go);
         }
 
         internal static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
