@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Debug: logs to standard output as "[Log] msg", "[Warning] msg", "[Error] msg", "[Exception] type: msg".
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -17,7 +18,11 @@ namespace UnityEngine
         public static void LogError(object message) => Write("Error", message);
         public static void LogError(object message, Object context) => Write("Error", message);
         public static void LogErrorFormat(string format, params object[] args) => Write("Error", string.Format(format, args));
-        public static void LogException(Exception exception) => Console.WriteLine($"[Exception] {exception.GetType().Name}: {exception.Message}\n{exception.StackTrace}");
+        public static void LogException(Exception exception)
+        {
+            var frames = (exception.StackTrace ?? "").Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains("InvokeStub_"));
+            Console.WriteLine($"[Exception] {exception.GetType().Name}: {exception.Message}\n{string.Join("\n", frames)}".TrimEnd());
+        }
         public static void LogException(Exception exception, Object context) => LogException(exception);
         public static void Assert(bool condition) { if (!condition) Write("Error", "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) Write("Error", "Assertion failed: " + message); }

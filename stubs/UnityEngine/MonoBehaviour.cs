@@ -14,8 +14,8 @@ namespace UnityEngine
             var r = value == null ? Messages.Call(this, methodName, out _) : Messages.Call(this, methodName, out _, value);
             return r is IEnumerator e ? StartCoroutine(e) : null;
         }
-        public void StopCoroutine(Coroutine routine) => EngineHost.StopCoroutine(this, routine, null);
-        public void StopCoroutine(IEnumerator routine) => EngineHost.StopCoroutine(this, null, routine);
+        public void StopCoroutine(Coroutine routine) { if (routine != null) EngineHost.StopCoroutine(this, routine, null); }
+        public void StopCoroutine(IEnumerator routine) { if (routine != null) EngineHost.StopCoroutine(this, null, routine); }
         public void StopAllCoroutines() => EngineHost.StopCoroutine(this, null, null);
 
         public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time, -1f);
