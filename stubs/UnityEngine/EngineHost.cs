@@ -332,7 +332,7 @@ namespace UnityEngine
                 c.m_WaitFrame = Time.frameCount;
                 if (y is IEnumerator e2)
                 {
-                    var nested = new Coroutine { m_Owner = c.m_Owner, m_Routine = e2 };
+                    var nested = new Coroutine { m_Owner = c.m_Owner, m_Routine = e2, m_Nested = true };
                     s_Coroutines.Add(nested);
                     Advance(nested);
                     y = nested;
@@ -382,10 +382,11 @@ namespace UnityEngine
         {
             foreach (var c in s_Coroutines.ToArray())
                 if (c.m_Owner == (object)owner && (coroutine == null && routine == null || c == (object)coroutine || c.m_Routine == routine))
-                {
-                    c.m_Done = true;
-                    s_Coroutines.Remove(c);
-                }
+                    for (var k = c; k != null && !k.m_Done; k = k.m_Wait is Coroutine n && n.m_Nested ? n : null)
+                    {
+                        k.m_Done = true;   // a yielded IEnumerator is part of the same coroutine and stops with it
+                        s_Coroutines.Remove(k);
+                    }
         }
 
         // ---------------------------------------------------------------- Invoke

@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
-        internal bool m_Done;
+        internal bool m_Done, m_Nested;
         internal object m_Wait;           // what the routine last yielded
         internal int m_WaitFrame;         // frame in which it yielded
         internal float m_WaitUntil;       // WaitForSeconds deadline
