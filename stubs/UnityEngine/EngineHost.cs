@@ -173,7 +173,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 s_Behaviours.Add(mb);
-                if (wake && go.activeInHierarchy && s_Building == null) WakeBehaviour(mb);
+                if (wake && go.activeInHierarchy && !Deferred(go)) WakeBehaviour(mb);
             }
         }
 
@@ -207,12 +207,15 @@ namespace UnityEngine
         /// <summary>The GameObject became active in the hierarchy: pending Awake, then OnEnable, down the hierarchy.</summary>
         internal static void Wake(GameObject go)
         {
-            if (s_Building != null) return;   // a scene being loaded wakes when its builder returns, as in the engine
+            if (Deferred(go)) return;
             foreach (var c in go.m_Components.ToArray())
                 if (c is MonoBehaviour mb && !mb.m_Destroyed && go.activeInHierarchy) WakeBehaviour(mb);
             foreach (var ch in go.m_Transform.m_Children.ToArray())
                 if (ch.m_GameObject.m_ActiveSelf && go.activeInHierarchy) Wake(ch.m_GameObject);
         }
+
+        /// <summary>While a scene is built, its objects wait: they wake in creation order when the builder returns, as in a scene load.</summary>
+        private static bool Deferred(GameObject go) => s_Building != null && go.m_Transform.root.m_GameObject.m_Scene == s_Building;
 
         /// <summary>The GameObject became inactive in the hierarchy: OnDisable, coroutines stop.</summary>
         internal static void Sleep(GameObject go)
@@ -329,7 +332,7 @@ namespace UnityEngine
                 c.m_WaitFrame = Time.frameCount;
                 if (y is IEnumerator e2)
                 {
-                    var nested = new Coroutine { m_Owner = c.m_Owner, m_Routine = e2 };
+                    var nested = new Coroutine { m_Owner = c.m_Owner, m_Routine = e2, m_Nested = true };
                     s_Coroutines.Add(nested);
                     Advance(nested);
                     y = nested;
@@ -379,10 +382,11 @@ namespace UnityEngine
         {
             foreach (var c in s_Coroutines.ToArray())
                 if (c.m_Owner == (object)owner && (coroutine == null && routine == null || c == (object)coroutine || c.m_Routine == routine))
-                {
-                    c.m_Done = true;
-                    s_Coroutines.Remove(c);
-                }
+                    for (var k = c; k != null && !k.m_Done; k = k.m_Wait is Coroutine n && n.m_Nested ? n : null)
+                    {
+                        k.m_Done = true;   // a yielded IEnumerator is part of the same coroutine and stops with it
+                        s_Coroutines.Remove(k);
+                    }
         }
 
         // ---------------------------------------------------------------- Invoke
@@ -449,9 +453,8 @@ namespace UnityEngine
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { s_Building = prev; data.isLoaded = true; }
-            var roots = new List<GameObject>();
-            CollectRoots(data, roots);
-            foreach (var go in roots) if (go.activeInHierarchy && !go.m_Destroyed) Wake(go);
+            foreach (var go in s_Objects.ToArray())
+                if (!go.m_Destroyed && go.m_Transform.m_Parent == null && go.m_Scene == data && go.activeInHierarchy) Wake(go);
         }
 
         internal static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
