@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using DORLABEX.UI;
 using FishIdle;
 using FishIdle.Game;
+using DG.Tweening;
 using UnityEngine;
+using UnityEngine.Animations;
 using static UnityEngine.Object;
 
 namespace Example
@@ -37,17 +39,17 @@ namespace Example
                 var go = new GameObject(name);
                 if (parent != null) go.transform.SetParent(parent, false);
                 foreach (var t in components) go.AddComponent(t);
-                if (parent == null) all.Add(go);
+                all.Add(go);
                 return go;
             }
 
             var mainScene = Make("MainScene", null, typeof(MainScene));
-            var director = Make("UIDirector", mainScene.transform, typeof(UIDirector)).GetComponent<UIDirector>();
-            var uiCamera = Make("UICamera", mainScene.transform, typeof(Camera));
+            // The UI director sits on the master canvas, with the UI camera and the world-to-UI layer beside the views.
+            var director = Make("UIDirector", mainScene.transform, typeof(RectTransform), typeof(Canvas), typeof(UIDirector)).GetComponent<UIDirector>();
+            var canvas = director.viewMasterCanvas = director.GetComponent<Canvas>();
+            var uiCamera = Make("UICamera", director.transform, typeof(Camera));
             uiCamera.tag = "UICamera";
-            var canvas = Make("Canvas", director.transform, typeof(RectTransform), typeof(Canvas)).GetComponent<Canvas>();
             canvas.worldCamera = uiCamera.GetComponent<Camera>();
-            director.viewMasterCanvas = canvas;
             Make("UIWorld2UI_V", director.transform, typeof(RectTransform));
 
             var gameRoot = Make("GameRoot", null, typeof(GameRoot));
@@ -87,7 +89,15 @@ namespace Example
             Make("CheatPanel", null, typeof(CheatPanel));
             Make("CheatBtn", null, typeof(CheatBtn));
 
-            foreach (var go in all) EngineHost.FillPlaceholders(go);
+            foreach (var go in all.ToArray()) EngineHost.FillPlaceholders(go);
+
+            // The factory model: its two segment bars, the drop point its jump follows, and the work animation
+            // (a scene tween with the id "fc_workonce" in the engine).
+            var model = factory.GetComponent<FactoryModelCtr>();
+            foreach (var bar in new[] { model.slider1, model.slider2 })
+                for (int i = 0; i < 5; i++) bar.barGos.Add(Make("Segment" + i, bar.transform));
+            model.endPos.AddSource(new ConstraintSource { sourceTransform = model.slider2.transform, weight = 1f });
+            factory.transform.DOScale(1.1f, 0.25f).SetLoops(2, LoopType.Yoyo).SetId("fc_workonce").SetAutoKill(false).Pause();
         }
     }
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
         private static readonly List<AsyncOperation> s_PendingLoads = new List<AsyncOperation>();
         private static readonly List<AsyncOperation> s_PendingUnloads = new List<AsyncOperation>();
         private static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
-        private static SceneData s_Building, s_DontDestroy;
+        private static SceneData s_Building, s_Waking, s_DontDestroy;
 
         private sealed class InvokeEntry { public MonoBehaviour owner; public string name; public float due, rate; }
 
@@ -40,7 +40,7 @@ namespace UnityEngine
             s_Objects.RemoveAll(go => go.m_Destroyed); s_Behaviours.RemoveAll(mb => mb.m_Destroyed);  // assets outlive a boot
             s_Coroutines.Clear(); s_Invokes.Clear();
             s_DestroyQueue.Clear(); s_TimedDestroys.Clear(); s_Scenes.Clear(); s_PendingLoads.Clear(); s_PendingUnloads.Clear();
-            s_Building = s_DontDestroy = null;
+            s_Building = s_Waking = s_DontDestroy = null;
             Resources.ClearCache();
             Time.Reset();
         }
@@ -420,6 +420,7 @@ namespace UnityEngine
         internal static SceneData ActiveScene(bool create)
         {
             if (s_Building != null) return s_Building;
+            if (s_Waking != null) return s_Waking;   // what wakes with a loading scene is created in that scene
             foreach (var s in s_Scenes) if (s.isLoaded && s != s_DontDestroy) return s;
             if (!create) return null;
             var d = new SceneData { name = "Untitled", isLoaded = true };
@@ -453,8 +454,14 @@ namespace UnityEngine
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { s_Building = prev; data.isLoaded = true; }
-            foreach (var go in s_Objects.ToArray())
-                if (!go.m_Destroyed && go.m_Transform.m_Parent == null && go.m_Scene == data && go.activeInHierarchy) Wake(go);
+            var prevWaking = s_Waking;
+            s_Waking = data;
+            try
+            {
+                foreach (var go in s_Objects.ToArray())
+                    if (!go.m_Destroyed && go.m_Transform.m_Parent == null && go.m_Scene == data && go.activeInHierarchy) Wake(go);
+            }
+            finally { s_Waking = prevWaking; }
         }
 
         internal static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
