@@ -82,6 +82,10 @@ namespace Example
                 Make("Trigger_" + type, null, typeof(BoxCollider), typeof(UITrigger)).GetComponent<UITrigger>().m_BuildingType = type;
             }
             Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger));
+            // The x2 buttons over the factory, the workshops and the freighter (world-to-UI layer), each opening the ad buff panel.
+            foreach (var cd in new[] { CDTimerType.AD_FC, CDTimerType.AD_WS, CDTimerType.AD_Freighter })
+                Make("ADDoubleBtn_" + cd, director.transform.Find("UIWorld2UI_V"), typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(UIButtonProxy), typeof(ADDoubleBtn))
+                    .GetComponent<ADDoubleBtn>()._timerType = cd;
             Make("BoatWeapon", null, typeof(SphereCollider), typeof(WeaponCtr));
             foreach (var t in new[] { typeof(GuideStep1_Input), typeof(GuideStep2_PushFish), typeof(GuideStep3_Sell),
                          typeof(GuideStep4_Land), typeof(GuideStep5_BoatWeapon), typeof(GuideStep6_PondHouse), typeof(GuideStep7_WorkShop) })
