@@ -315,7 +315,9 @@ namespace UnityEngine
             var c = new Coroutine { m_Owner = owner, m_Routine = routine };
             s_Coroutines.Add(c);
             Advance(c);
-            return c;
+            // As the engine does, a routine that ended within this first step gives null (the game
+            // tests its coroutine field against null to start the next one).
+            return c.m_Done ? null : c;
         }
 
         /// <summary>Runs the coroutine up to its next yield and records what it waits for.</summary>
