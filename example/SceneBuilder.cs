@@ -67,6 +67,9 @@ namespace Example
                          typeof(FishingBarMgr), typeof(AudioMgr), typeof(GuideManager) })
                 Make(t.Name, null, t);
             Make("Player", FindObjectOfType<PlayerCtr>().transform, typeof(Animator));
+            // The player walks into the building zones with its collider on the layer "Player".
+            FindObjectOfType<PlayerCtr>().gameObject.layer = LayerMask.NameToLayer("Player");
+            FindObjectOfType<PlayerCtr>().gameObject.AddComponent<SphereCollider>();
             Make(nameof(CustomFloatingJoystick), canvas.transform, typeof(RectTransform), typeof(CustomFloatingJoystick));
             Make("BoatStopPoint", null).tag = "BoatStopPoint";
 
@@ -81,8 +84,18 @@ namespace Example
                 if (type == Building_Type.None) continue;
                 Make("Trigger_" + type, null, typeof(BoxCollider), typeof(UITrigger)).GetComponent<UITrigger>().m_BuildingType = type;
             }
-            Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger));
-            Make("BoatWeapon", null, typeof(SphereCollider), typeof(WeaponCtr));
+            // The boat is a rigid body with its collider on the layer "Boat".
+            var boat = FindObjectOfType<BoatCtr>().gameObject;
+            boat.AddComponent<Rigidbody>();
+            boat.AddComponent<BoxCollider>();
+            boat.layer = LayerMask.NameToLayer("Boat");
+            var landTrigger = Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger)).GetComponent<BoatLandTrigger>();
+            landTrigger.boatLayerMask = LayerMask.GetMask("Boat");
+            landTrigger.playerLayerMask = LayerMask.GetMask("Player");
+            // The boat's weapon, with the trigger zone that hits fish.
+            var weapon = Make("BoatWeapon", boat.transform, typeof(SphereCollider), typeof(WeaponCtr));
+            Make("WeaponTrigger", weapon.transform, typeof(SphereCollider), typeof(TriggerEventBase))
+                .GetComponent<TriggerEventBase>().layerMask = LayerMask.GetMask("Fish");
             foreach (var t in new[] { typeof(GuideStep1_Input), typeof(GuideStep2_PushFish), typeof(GuideStep3_Sell),
                          typeof(GuideStep4_Land), typeof(GuideStep5_BoatWeapon), typeof(GuideStep6_PondHouse), typeof(GuideStep7_WorkShop) })
                 Make(t.Name, null, t);
