@@ -67,6 +67,9 @@ namespace Example
                          typeof(FishingBarMgr), typeof(AudioMgr), typeof(GuideManager) })
                 Make(t.Name, null, t);
             Make("Player", FindObjectOfType<PlayerCtr>().transform, typeof(Animator));
+            // The player walks into the building zones with its collider on the layer "Player".
+            FindObjectOfType<PlayerCtr>().gameObject.layer = LayerMask.NameToLayer("Player");
+            FindObjectOfType<PlayerCtr>().gameObject.AddComponent<SphereCollider>();
             Make(nameof(CustomFloatingJoystick), canvas.transform, typeof(RectTransform), typeof(CustomFloatingJoystick));
             Make("BoatStopPoint", null).tag = "BoatStopPoint";
 
@@ -75,11 +78,20 @@ namespace Example
             {
                 var ws = Make("WorkShop" + id, null, typeof(WorkInfoRefs), typeof(WSWorkCtr));
                 ws.GetComponent<WSWorkCtr>().ws_id = id;
+                // The workshop's lock tip: its unlock button shows while the player stands in the workshop's zone.
+                var lockTip = Make("WSLockTip", ws.transform, typeof(WSLockTip)).GetComponent<WSLockTip>();
+                lockTip.wsid = id;
+                var tip = Make("Tip", lockTip.transform, typeof(WSLockTipTriggerLisenter));
+                var unlockBtn = Make("UnlockBtn", tip.transform, typeof(UnityEngine.UI.Button), typeof(UIButtonProxy), typeof(UpgradeBtn)).GetComponent<UpgradeBtn>();
+                unlockBtn.btn = unlockBtn.GetComponent<UnityEngine.UI.Button>();
+                unlockBtn.uiBtn = unlockBtn.GetComponent<UIButtonProxy>();
             }
             foreach (Building_Type type in Enum.GetValues(typeof(Building_Type)))
             {
                 if (type == Building_Type.None) continue;
-                Make("Trigger_" + type, null, typeof(BoxCollider), typeof(UITrigger)).GetComponent<UITrigger>().m_BuildingType = type;
+                var trigger = Make("Trigger_" + type, null, typeof(BoxCollider), typeof(UITrigger)).GetComponent<UITrigger>();
+                trigger.m_BuildingType = type;
+                trigger.layerMask = 1 << LayerMask.NameToLayer("Player");
             }
             Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger));
             Make("BoatWeapon", null, typeof(SphereCollider), typeof(WeaponCtr));
