@@ -27,6 +27,7 @@ namespace DORLABEX.UI
                 var old = playerData.BoatWeaponLevel.value;
                 playerData.BoatWeaponLevel.Set(1, false);
                 playerData.BoatWeaponID.Add(1);  
+                playerData.BoatWeaponLevel.Board();
                 GameAnalysis.BoatWeaponAdvance(playerData.BoatWeaponID.value, old, 1);
             }
             else
@@ -37,6 +38,7 @@ namespace DORLABEX.UI
                 {
                     playerData.BoatWeaponLevel.Set(1, false);
                     playerData.BoatWeaponID.Add(1);
+                    playerData.BoatWeaponLevel.Board();
                 }
                 else
                     TLog.Error("CMD_WEAPON_Forward", "武器进阶错误");
