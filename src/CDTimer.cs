@@ -157,6 +157,8 @@ public class CDTimer : MonoBehaviour
 
     private void SetTimeSpan(TimeSpan span, Action cb)
     {
+        if (cd != null) StopCoroutine(cd);
+        cd = StartCoroutine(CutDown(span, cb));
     }
 
     private IEnumerator CutDown(TimeSpan span, System.Action cb)

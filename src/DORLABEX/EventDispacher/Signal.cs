@@ -98,7 +98,10 @@ namespace DORLABEX.EventDispacher
                     {
                         TLog.Error("SignalException", e.Message + "\n" + e.StackTrace);
                         if (!_safeMode)
+                        {
+                            _backend.EndEmit();
                             throw e;
+                        }
                     }
 
                     // A oneshot receiver is marked rather than removed here; Purge drops it once
@@ -200,7 +203,10 @@ namespace DORLABEX.EventDispacher
                     {
                         TLog.Error("SignalException", e.Message + "\n" + e.StackTrace);
                         if (!_safeMode)
+                        {
+                            _backend.EndEmit();
                             throw e;
+                        }
                     }
 
                     if (receiver.oneshot)
@@ -297,7 +303,10 @@ namespace DORLABEX.EventDispacher
                     {
                         TLog.Error("SignalException", e.Message + "\n" + e.StackTrace);
                         if (!_safeMode)
+                        {
+                            _backend.EndEmit();
                             throw e;
+                        }
                     }
 
                     if (receiver.oneshot)
@@ -394,7 +403,10 @@ namespace DORLABEX.EventDispacher
                     {
                         TLog.Error("SignalException", e.Message + "\n" + e.StackTrace);
                         if (!_safeMode)
+                        {
+                            _backend.EndEmit();
                             throw e;
+                        }
                     }
 
                     if (receiver.oneshot)

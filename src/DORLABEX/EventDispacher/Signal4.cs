@@ -75,7 +75,10 @@ namespace DORLABEX.EventDispacher
                     {
                         TLog.Error("SignalException", e.Message + "\n" + e.StackTrace);
                         if (!_safeMode)
+                        {
+                            _backend.EndEmit();
                             throw e;
+                        }
                     }
 
                     if (receiver.oneshot)

@@ -74,6 +74,20 @@ namespace DORLABEX.EventDispacher
                 Purge();
         }
 
+        /// <summary>
+        /// Ends an Emit pass that a handler's exception cut short, as its normal end would, so
+        /// the signal does not stay "emitting" and keep later Adds pending for ever.
+        /// </summary>
+        public void EndEmit()
+        {
+            emitting--;
+            if (emitting == 0)
+            {
+                ProcessPendings();
+                Purge();
+            }
+        }
+
         public void ProcessPendings()
         {
             if (_pendings.Count == 0)
