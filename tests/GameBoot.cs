@@ -14,6 +14,7 @@ namespace Game.Tests
         public static string Boot(string dataPath = null, int frames = 10)
         {
             EngineHost.Reset();
+            MonoPool.Clear();   // a static pool of the game: it still parks the former boot's objects
             dataPath ??= Path.Combine(Path.GetTempPath(), "fishidle-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataPath);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);

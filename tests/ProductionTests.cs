@@ -13,11 +13,9 @@ namespace Game.Tests
         private static WorkShopTable WsTable => DataManager.Instance.GetTable<WorkShopTable>();
 
         /// <summary>Boots and parks the freighter, which would otherwise carry factory material and workshop
-        /// products away while a test counts them. The static fish pool still holds the former boot's
-        /// (destroyed) fish, so it is emptied first.</summary>
+        /// products away while a test counts them.</summary>
         private static PlayerData Boot()
         {
-            MonoPool.Clear();
             GameBoot.Boot();
             GameBoot.Find<BoatMoveBehaviour>().gameObject.SetActive(false);
             return GameBoot.PD;
