@@ -277,7 +277,7 @@ namespace Game.Tests
             Assert.NotNull(chest);
             var type = chest.treasureType;
             var info = frTable.GetByFRType(type);
-            var boat = GameBoot.Find<BoatCtr>().boatArtTrans.GetComponentInChildren<Collider>();
+            var boat = GameBoot.Find<BoatCtr>().GetComponent<Collider>();
             bool opened = false;
             GlobalEvent.OnFloatingRewardDeath.Add(t => opened |= t == type);
             for (int i = 0; i < 56 * 20 && !opened; i++)
