@@ -295,10 +295,16 @@ namespace Game.Tests
         }
 
         /// <summary>CoroutineManager's host object is made once by its static constructor; EngineHost.Reset
-        /// destroys it, so a later boot runs that constructor again (as a fresh domain would).</summary>
+        /// destroys it, so a later boot makes it again (as a fresh domain would). The runtime runs a static
+        /// constructor only once (TypeInitializer.Invoke is then a no-op), so its work is redone here.</summary>
         internal static void ReviveCoroutineManager()
         {
-            typeof(CoroutineManager).TypeInitializer.Invoke(null, null);
+            var go = new GameObject("CoroutineManager");
+            var host = go.AddComponent(typeof(CoroutineManager).Assembly.GetType("CoroutineMonoBehaviour"));
+            var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            typeof(CoroutineManager).GetField("_behaviour", flags).SetValue(null, host);
+            typeof(CoroutineManager).GetField("coroutines", flags).SetValue(null, new Dictionary<string, Coroutine>());
+            UnityEngine.Object.DontDestroyOnLoad(go);
         }
 
         // ------------------------------------------------------------------ state machines
