@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Reflection;
 using DORLABEX.Advertisement;
+using DORLABEX.EventDispacher;
 using DORLABEX.Math;
 using DORLABEX.UI;
 using FishIdle;
@@ -85,26 +86,26 @@ namespace Game.Tests
             Boot();
             var table = Table<FishPondTable>();
             var btn = GameBoot.Find<FishPondUpgradeBtn>();
-
-            // Below the needed exp the button stays hidden.
-            PD.CurrentExp.Set(table.GetCurTotalExp() - 1);
-            Assert.False(btn.gameObject.activeSelf);
-
-            // Closing the panel without the video still levels up, with the single reward, and closes it.
-            int reward = table.GetUpgradeReward();
-            PD.CurrentExp.Set(table.GetCurTotalExp());
-            Click(btn);
-            EngineHost.Step(1);
-            Click(GameBoot.Find<UIFishPond_V>().refBT_Close);
-            Assert.Equal(2, PD.fishPondLevel.value);
-            Assert.Equal(reward, PD.Gem.value);
-            Assert.False(IsOpen<UIFishPond_V>());
+            int gems = 0;
+            // Level by level through the panel's close button (no video): the single reward each time.
+            for (int lv = 1; lv < table.MaxLv(); lv++)
+            {
+                // Below the needed exp the button stays hidden.
+                PD.CurrentExp.Set(table.GetCurTotalExp() - 1);
+                Assert.False(btn.gameObject.activeSelf);
+                PD.CurrentExp.Set(table.GetCurTotalExp());
+                gems += table.GetUpgradeReward();
+                Click(btn);
+                EngineHost.Step(1);
+                Click(GameBoot.Find<UIFishPond_V>().refBT_Close);
+                Assert.False(IsOpen<UIFishPond_V>());
+                Assert.Equal(lv + 1, PD.fishPondLevel.value);
+                Assert.Equal(gems, PD.Gem.value);
+            }
 
             // At the top level full exp shows no button, and the upgrade is refused.
-            PD.fishPondLevel.Set(table.MaxLv());
             PD.CurrentExp.Set(table.GetCurTotalExp());
             Assert.False(btn.gameObject.activeSelf);
-            int gems = PD.Gem.value;
             new CMD_POND_Upgrade(table.GetUpgradeReward()).Execute();
             Assert.Equal(table.MaxLv(), PD.fishPondLevel.value);
             Assert.Equal(gems, PD.Gem.value);
@@ -279,12 +280,14 @@ namespace Game.Tests
             var info = frTable.GetByFRType(type);
             var boat = GameBoot.Find<BoatCtr>().GetComponent<Collider>();
             bool opened = false;
-            GlobalEvent.OnFloatingRewardDeath.Add(t => opened |= t == type);
+            SignalHandler<FloatingRewardType> onDeath = t => opened |= t == type;
+            GlobalEvent.OnFloatingRewardDeath.Add(onDeath);
             for (int i = 0; i < 56 * 20 && !opened; i++)
             {
                 if (chest.treasureEntity.hittable) OnTriggerEnter(chest, boat);
                 EngineHost.Step(1);
             }
+            GlobalEvent.OnFloatingRewardDeath.Remove(onDeath);
             Assert.True(opened);
             EngineHost.Step(2);
             Assert.True(chest == null);
@@ -380,12 +383,14 @@ namespace Game.Tests
             Assert.Equal(3600f, buffs.GetBuff(CDTimerType.AD_WS));
 
             float last = -1f;
-            GlobalEvent.AdDoubleBuff.Add((t, v) => { if (t == CDTimerType.AD_WS) last = v; });
+            SignalHandler<CDTimerType, float> onBuff = (t, v) => { if (t == CDTimerType.AD_WS) last = v; };
+            GlobalEvent.AdDoubleBuff.Add(onBuff);
             Time.timeScale = 100f;
             EngineHost.Step(56 * 3600 / 100 / 2);
             Assert.InRange(buffs.GetBuff(CDTimerType.AD_WS), 1f, 3599f);
             EngineHost.Step(56 * 3600 / 100 / 2 + 10);
             Time.timeScale = 1f;
+            GlobalEvent.AdDoubleBuff.Remove(onBuff);
             Assert.Equal(0f, buffs.GetBuff(CDTimerType.AD_WS));
             Assert.False(buffs.CheckBuff(CDTimerType.AD_WS));
             Assert.Equal(0f, PD.ADBUFF_Timer.Get(CDTimerType.AD_WS));

@@ -157,7 +157,7 @@ namespace DORLABEX.UI
         public override void ViewDidOpen()
         {
             //事件监听
-            refBT_Close.onClick.Add(OnCloseBtnClick);
+            refBT_Close.onClick.Add(OnCloseBtnClick, 999);
             // Listeners are added on open and removed on close in matching pairs, so repeated
             // opens do not register handlers twice.
             _refBT_Grade.GetComponent<SimpleRewardVideoButton>().onRewardVideoClosed.Add(AdsCallBack);
