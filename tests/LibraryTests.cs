@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DL.Cache;
 using DORLABEX.EventDispacher;
 using DORLABEX.Logging;
@@ -294,11 +295,17 @@ namespace Game.Tests
             Assert.Equal("00:00", label.text.text);
         }
 
-        /// <summary>CoroutineManager's host object is made once by its static constructor; EngineHost.Reset
-        /// destroys it, so a later boot runs that constructor again (as a fresh domain would).</summary>
+        /// <summary>CoroutineManager's host object is made once, by its static constructor; EngineHost.Reset
+        /// destroys it, so this makes it again as that constructor does (as a fresh domain would).</summary>
         internal static void ReviveCoroutineManager()
         {
-            typeof(CoroutineManager).TypeInitializer.Invoke(null, null);
+            const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+            var host = typeof(CoroutineManager).GetField("_behaviour", statics);
+            if (host.GetValue(null) as MonoBehaviour != null) return;
+            var go = new GameObject("CoroutineManager");
+            host.SetValue(null, go.AddComponent(typeof(CoroutineManager).Assembly.GetType("CoroutineMonoBehaviour")));
+            typeof(CoroutineManager).GetField("coroutines", statics).SetValue(null, new Dictionary<string, Coroutine>());
+            UnityEngine.Object.DontDestroyOnLoad(go);
         }
 
         // ------------------------------------------------------------------ state machines
