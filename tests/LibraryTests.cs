@@ -237,6 +237,22 @@ namespace Game.Tests
             Assert.Equal(new[] { (2, 20), (3, 31) }, heard);
         }
 
+        [Fact]
+        public void DictionaryPropertyCountsAndReadsBackWhatItSaved()
+        {
+            string saved = null;
+            var counts = new DicIntIntProperty(v => saved = v, () => saved, () => saved != null);
+            int triggers = 0;
+            counts.OnValueChangedTrigger.Add(() => triggers++);
+            counts.AddValue(1, 2);
+            counts.AddValue(1, 3);
+            counts.AddValue(4, 1);
+            Assert.Equal(3, triggers);
+            var reread = new DicIntIntProperty(v => saved = v, () => saved, () => saved != null);
+            Assert.True(reread.TryGetValue(1, out int one) && one == 5);
+            Assert.Equal(6, reread.TotalValue());
+        }
+
         // ------------------------------------------------------------------ timers
 
         [Fact]
@@ -293,6 +309,30 @@ namespace Game.Tests
             Assert.Equal("00:00", label.text.text);
             GameBoot.Run(3f);
             Assert.Equal("00:00", label.text.text);
+        }
+
+        [Fact]
+        public void AdBuffTimerLabelFollowsItsBuffAndStopsAtZero()
+        {
+            GameBoot.Boot();
+            ReviveCoroutineManager();
+            var go = new GameObject("ADBuffTimerLabel");
+            go.AddComponent<TextMeshProUGUI>();
+            var label = go.AddComponent<ADBuffTimerLabel>();
+            label.cdType = CDTimerType.AD_FC;
+            var buffs = DataManager.Instance._sysBox.adBuffManager;
+            EngineHost.Step(5);
+            Assert.Equal("00:00:00", label.text.text); // no buff yet
+            buffs.AddBuff(CDTimerType.AD_WS, 30);         // another buff's change leaves it alone
+            Assert.Equal("00:00:00", label.text.text);
+            buffs.AddBuff(CDTimerType.AD_FC, 2);
+            Assert.Equal("00:00:02", label.text.text);
+            GameBoot.Run(1f);
+            buffs.AddBuff(CDTimerType.AD_FC, 2);         // restarted from what is left
+            Assert.InRange(label.text.text, "00:00:02", "00:00:03");
+            GameBoot.Run(3.5f);
+            Assert.Equal(0, buffs.GetBuff(CDTimerType.AD_FC));
+            Assert.Equal("00:00:00", label.text.text);
         }
 
         /// <summary>CoroutineManager's host object is made once, by its static constructor; EngineHost.Reset
