@@ -93,8 +93,18 @@ namespace Example
                 trigger.m_BuildingType = type;
                 trigger.layerMask = 1 << LayerMask.NameToLayer("Player");
             }
-            Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger));
-            Make("BoatWeapon", null, typeof(SphereCollider), typeof(WeaponCtr));
+            // The boat is a rigid body with its collider on the layer "Boat".
+            var boat = FindObjectOfType<BoatCtr>().gameObject;
+            boat.AddComponent<Rigidbody>();
+            boat.AddComponent<BoxCollider>();
+            boat.layer = LayerMask.NameToLayer("Boat");
+            var landTrigger = Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger)).GetComponent<BoatLandTrigger>();
+            landTrigger.boatLayerMask = LayerMask.GetMask("Boat");
+            landTrigger.playerLayerMask = LayerMask.GetMask("Player");
+            // The boat's weapon, with the trigger zone that hits fish.
+            var weapon = Make("BoatWeapon", boat.transform, typeof(SphereCollider), typeof(WeaponCtr));
+            Make("WeaponTrigger", weapon.transform, typeof(SphereCollider), typeof(TriggerEventBase))
+                .GetComponent<TriggerEventBase>().layerMask = LayerMask.GetMask("Fish");
             foreach (var t in new[] { typeof(GuideStep1_Input), typeof(GuideStep2_PushFish), typeof(GuideStep3_Sell),
                          typeof(GuideStep4_Land), typeof(GuideStep5_BoatWeapon), typeof(GuideStep6_PondHouse), typeof(GuideStep7_WorkShop) })
                 Make(t.Name, null, t);
