@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Example;
 using FishIdle;
 using UnityEngine;
@@ -13,14 +15,28 @@ namespace Game.Tests
         /// folder when null), starts the launcher and runs frames until the main scene is up.</summary>
         public static string Boot(string dataPath = null, int frames = 10)
         {
-            EngineHost.Reset();
-            MonoPool.Clear();   // a static pool of the game: it still parks the former boot's objects
+            Reset();
             dataPath ??= Path.Combine(Path.GetTempPath(), "fishidle-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataPath);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
             SceneBuilder.Boot();
             EngineHost.Step(frames);
             return dataPath;
+        }
+
+        /// <summary>Unloads every object; the game's statics that hold engine objects start as in a fresh domain:
+        /// the static MonoPool drops the former boot's objects, CoroutineManager makes its host object again.</summary>
+        public static void Reset()
+        {
+            EngineHost.Reset();
+            MonoPool.Clear();
+            const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+            var host = typeof(CoroutineManager).GetField("_behaviour", statics);
+            if (host.GetValue(null) as MonoBehaviour != null) return;   // made just now by its static constructor
+            var go = new GameObject("CoroutineManager");
+            host.SetValue(null, go.AddComponent(typeof(CoroutineManager).Assembly.GetType("CoroutineMonoBehaviour")));
+            typeof(CoroutineManager).GetField("coroutines", statics).SetValue(null, new Dictionary<string, Coroutine>());
+            UnityEngine.Object.DontDestroyOnLoad(go);
         }
 
         public static PlayerData PD => UnityEngine.Object.FindObjectOfType<PlayerData>();

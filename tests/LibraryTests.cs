@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using DL.Cache;
 using DORLABEX.EventDispacher;
 using DORLABEX.Logging;
@@ -296,8 +295,7 @@ namespace Game.Tests
         [Fact]
         public void TimerLabelCountsDownAndARestartReplacesTheRunningCount()
         {
-            EngineHost.Reset();
-            ReviveCoroutineManager();
+            GameBoot.Reset();
             var go = new GameObject("TimerLable");
             go.AddComponent<TextMeshProUGUI>();
             var label = go.AddComponent<TimerLable>();
@@ -315,7 +313,6 @@ namespace Game.Tests
         public void AdBuffTimerLabelFollowsItsBuffAndStopsAtZero()
         {
             GameBoot.Boot();
-            ReviveCoroutineManager();
             var go = new GameObject("ADBuffTimerLabel");
             go.AddComponent<TextMeshProUGUI>();
             var label = go.AddComponent<ADBuffTimerLabel>();
@@ -335,18 +332,6 @@ namespace Game.Tests
             Assert.Equal("00:00:00", label.text.text);
         }
 
-        /// <summary>CoroutineManager's host object is made once, by its static constructor; EngineHost.Reset
-        /// destroys it, so this makes it again as that constructor does (as a fresh domain would).</summary>
-        internal static void ReviveCoroutineManager()
-        {
-            const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
-            var host = typeof(CoroutineManager).GetField("_behaviour", statics);
-            if (host.GetValue(null) as MonoBehaviour != null) return;
-            var go = new GameObject("CoroutineManager");
-            host.SetValue(null, go.AddComponent(typeof(CoroutineManager).Assembly.GetType("CoroutineMonoBehaviour")));
-            typeof(CoroutineManager).GetField("coroutines", statics).SetValue(null, new Dictionary<string, Coroutine>());
-            UnityEngine.Object.DontDestroyOnLoad(go);
-        }
 
         // ------------------------------------------------------------------ state machines
 

@@ -12,7 +12,6 @@ namespace Game.Tests
         private static void BootUi()
         {
             GameBoot.Boot();
-            LibraryTests.ReviveCoroutineManager();
         }
 
         private static DynamicObject WsArgs(int wsId)
