@@ -67,6 +67,11 @@ namespace Example
                          typeof(FishingBarMgr), typeof(AudioMgr), typeof(GuideManager) })
                 Make(t.Name, null, t);
             Make("Player", FindObjectOfType<PlayerCtr>().transform, typeof(Animator));
+            // The player's body walks into the building zones: a collider on the "Player" layer that the zones' mask takes.
+            var playerBody = FindObjectOfType<PlayerCtr>().gameObject;
+            playerBody.AddComponent<SphereCollider>();
+            playerBody.layer = LayerMask.NameToLayer("Player");
+            FindObjectOfType<BoatCtr>().gameObject.AddComponent<Rigidbody>();   // the boat's body (BoatCtr takes it in Awake)
             Make(nameof(CustomFloatingJoystick), canvas.transform, typeof(RectTransform), typeof(CustomFloatingJoystick));
             Make("BoatStopPoint", null).tag = "BoatStopPoint";
 
@@ -76,16 +81,28 @@ namespace Example
                 var ws = Make("WorkShop" + id, null, typeof(WorkInfoRefs), typeof(WSWorkCtr));
                 ws.GetComponent<WSWorkCtr>().ws_id = id;
             }
-            foreach (Building_Type type in Enum.GetValues(typeof(Building_Type)))
+            // A zone for each building whose panel UITrigger opens (Player, Freighter and LandPos are icon markers, not zones).
+            foreach (var type in new[] { Building_Type.BoatWeapon, Building_Type.Factory, Building_Type.FreighterStation, Building_Type.PondCtrRoom,
+                         Building_Type.Skin, Building_Type.WorkShop1, Building_Type.WorkShop2, Building_Type.WorkShop3 })
             {
-                if (type == Building_Type.None) continue;
-                Make("Trigger_" + type, null, typeof(BoxCollider), typeof(UITrigger)).GetComponent<UITrigger>().m_BuildingType = type;
+                var zone = Make("Trigger_" + type, null, typeof(SphereCollider), typeof(UITrigger)).GetComponent<UITrigger>();
+                zone.m_BuildingType = type;
+                zone.layerMask = 1 << LayerMask.NameToLayer("Player");
             }
             Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger));
             Make("BoatWeapon", null, typeof(SphereCollider), typeof(WeaponCtr));
             foreach (var t in new[] { typeof(GuideStep1_Input), typeof(GuideStep2_PushFish), typeof(GuideStep3_Sell),
                          typeof(GuideStep4_Land), typeof(GuideStep5_BoatWeapon), typeof(GuideStep6_PondHouse), typeof(GuideStep7_WorkShop) })
                 Make(t.Name, null, t);
+            // The guide's markers, found by step and tag (each hides itself in Awake until its step shows it).
+            foreach (var (step, info) in new[] { (GD_Step.S1_Input, "input"), (GD_Step.S2_PushFish, "aim"), (GD_Step.S3_Sell, "aim"),
+                         (GD_Step.S4_Land, "aim"), (GD_Step.S4_Land, "locker"), (GD_Step.S5_BoatWeapon, "aim"), (GD_Step.S6_PondHouse, "aim"),
+                         (GD_Step.S7_WorkShop, "aim") })
+            {
+                var target = Make($"GuideTarget_{step}_{info}", null, typeof(GuideTarget)).GetComponent<GuideTarget>();
+                target.Step = step;
+                target.mInfo = info;
+            }
             Make("CheatPanel", null, typeof(CheatPanel));
             Make("CheatBtn", null, typeof(CheatBtn));
 

@@ -36,7 +36,9 @@ namespace UnityEngine
         /// so a test can boot again. Loaded assets stay valid (game statics may hold them), as in the engine.</summary>
         public static void Reset()
         {
-            foreach (var go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null && !go.m_IsAsset) DestroyNow(go);
+            // Objects that OnDestroy handlers create while the world unloads are unloaded too (a few rounds).
+            for (int round = 0; round < 4; round++)
+                foreach (var go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null && !go.m_IsAsset) DestroyNow(go);
             s_Objects.RemoveAll(go => go.m_Destroyed); s_Behaviours.RemoveAll(mb => mb.m_Destroyed);  // assets outlive a boot
             s_Coroutines.Clear(); s_Invokes.Clear();
             s_DestroyQueue.Clear(); s_TimedDestroys.Clear(); s_Scenes.Clear(); s_PendingLoads.Clear(); s_PendingUnloads.Clear();
