@@ -33,7 +33,8 @@ namespace I2.Loc
                     terms[p.Name] = p.Value is JArray a ? a.ToObject<string[]>() : new[] { (string)p.Value };
         }
 
-        /// <summary>The language in use: the one saved in PlayerPrefs ("I2 Language") if supported, else the first.</summary>
+        /// <summary>The language in use: the one saved in PlayerPrefs ("I2 Language") if supported, else the device's
+        /// (as I2 picks Application.systemLanguage; the stand-in device is English), else the first.</summary>
         public static string CurrentLanguage
         {
             get
@@ -42,7 +43,7 @@ namespace I2.Loc
                 if (current == null)
                 {
                     string saved = PlayerPrefs.GetString("I2 Language", "");
-                    current = languages.Contains(saved) ? saved : languages.Count > 0 ? languages[0] : "";
+                    current = languages.Contains(saved) ? saved : languages.Contains("English") ? "English" : languages.Count > 0 ? languages[0] : "";
                 }
                 return current;
             }
