@@ -114,6 +114,8 @@ namespace UnityEngine
             foreach (var c in go.m_Components.ToArray())
             {
                 if (c is Transform) continue;
+                // Unity's own components keep their defaults: a new AudioSource has no clip, an Image no sprite.
+                if (c.GetType().Namespace?.StartsWith("UnityEngine") == true) continue;
                 foreach (var f in Cloner.Fields(c.GetType()))
                 {
                     if (!Cloner.IsSerialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
