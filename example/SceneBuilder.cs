@@ -67,11 +67,9 @@ namespace Example
                          typeof(FishingBarMgr), typeof(AudioMgr), typeof(GuideManager) })
                 Make(t.Name, null, t);
             Make("Player", FindObjectOfType<PlayerCtr>().transform, typeof(Animator));
-            // The player's body walks into the building zones: a collider on the "Player" layer that the zones' mask takes.
-            var playerBody = FindObjectOfType<PlayerCtr>().gameObject;
-            playerBody.AddComponent<SphereCollider>();
-            playerBody.layer = LayerMask.NameToLayer("Player");
-            FindObjectOfType<BoatCtr>().gameObject.AddComponent<Rigidbody>();   // the boat's body (BoatCtr takes it in Awake)
+            // The player walks into the building zones with its collider on the layer "Player".
+            FindObjectOfType<PlayerCtr>().gameObject.layer = LayerMask.NameToLayer("Player");
+            FindObjectOfType<PlayerCtr>().gameObject.AddComponent<SphereCollider>();
             Make(nameof(CustomFloatingJoystick), canvas.transform, typeof(RectTransform), typeof(CustomFloatingJoystick));
             Make("BoatStopPoint", null).tag = "BoatStopPoint";
 
@@ -80,17 +78,34 @@ namespace Example
             {
                 var ws = Make("WorkShop" + id, null, typeof(WorkInfoRefs), typeof(WSWorkCtr));
                 ws.GetComponent<WSWorkCtr>().ws_id = id;
+                // The workshop's lock tip: its unlock button shows while the player stands in the workshop's zone.
+                var lockTip = Make("WSLockTip", ws.transform, typeof(WSLockTip)).GetComponent<WSLockTip>();
+                lockTip.wsid = id;
+                var tip = Make("Tip", lockTip.transform, typeof(WSLockTipTriggerLisenter));
+                var unlockBtn = Make("UnlockBtn", tip.transform, typeof(UnityEngine.UI.Button), typeof(UIButtonProxy), typeof(UpgradeBtn)).GetComponent<UpgradeBtn>();
+                unlockBtn.btn = unlockBtn.GetComponent<UnityEngine.UI.Button>();
+                unlockBtn.uiBtn = unlockBtn.GetComponent<UIButtonProxy>();
             }
             // A zone for each building whose panel UITrigger opens (Player, Freighter and LandPos are icon markers, not zones).
             foreach (var type in new[] { Building_Type.BoatWeapon, Building_Type.Factory, Building_Type.FreighterStation, Building_Type.PondCtrRoom,
                          Building_Type.Skin, Building_Type.WorkShop1, Building_Type.WorkShop2, Building_Type.WorkShop3 })
             {
-                var zone = Make("Trigger_" + type, null, typeof(SphereCollider), typeof(UITrigger)).GetComponent<UITrigger>();
-                zone.m_BuildingType = type;
-                zone.layerMask = 1 << LayerMask.NameToLayer("Player");
+                var trigger = Make("Trigger_" + type, null, typeof(BoxCollider), typeof(UITrigger)).GetComponent<UITrigger>();
+                trigger.m_BuildingType = type;
+                trigger.layerMask = 1 << LayerMask.NameToLayer("Player");
             }
-            Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger));
-            Make("BoatWeapon", null, typeof(SphereCollider), typeof(WeaponCtr));
+            // The boat is a rigid body with its collider on the layer "Boat".
+            var boat = FindObjectOfType<BoatCtr>().gameObject;
+            boat.AddComponent<Rigidbody>();
+            boat.AddComponent<BoxCollider>();
+            boat.layer = LayerMask.NameToLayer("Boat");
+            var landTrigger = Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger)).GetComponent<BoatLandTrigger>();
+            landTrigger.boatLayerMask = LayerMask.GetMask("Boat");
+            landTrigger.playerLayerMask = LayerMask.GetMask("Player");
+            // The boat's weapon, with the trigger zone that hits fish.
+            var weapon = Make("BoatWeapon", boat.transform, typeof(SphereCollider), typeof(WeaponCtr));
+            Make("WeaponTrigger", weapon.transform, typeof(SphereCollider), typeof(TriggerEventBase))
+                .GetComponent<TriggerEventBase>().layerMask = LayerMask.GetMask("Fish");
             foreach (var t in new[] { typeof(GuideStep1_Input), typeof(GuideStep2_PushFish), typeof(GuideStep3_Sell),
                          typeof(GuideStep4_Land), typeof(GuideStep5_BoatWeapon), typeof(GuideStep6_PondHouse), typeof(GuideStep7_WorkShop) })
                 Make(t.Name, null, t);

@@ -36,8 +36,8 @@ namespace UnityEngine
         /// so a test can boot again. Loaded assets stay valid (game statics may hold them), as in the engine.</summary>
         public static void Reset()
         {
-            // Objects that OnDestroy handlers create while the world unloads are unloaded too (a few rounds).
-            for (int round = 0; round < 4; round++)
+            // Objects that OnDisable/OnDestroy handlers create during the sweep (a singleton's Instance) go in the next pass.
+            for (int pass = 0; pass < 4 && s_Objects.Exists(go => !go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_IsAsset); pass++)
                 foreach (var go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null && !go.m_IsAsset) DestroyNow(go);
             s_Objects.RemoveAll(go => go.m_Destroyed); s_Behaviours.RemoveAll(mb => mb.m_Destroyed);  // assets outlive a boot
             s_Coroutines.Clear(); s_Invokes.Clear();
@@ -317,7 +317,9 @@ namespace UnityEngine
             var c = new Coroutine { m_Owner = owner, m_Routine = routine };
             s_Coroutines.Add(c);
             Advance(c);
-            return c;
+            // As the engine does, a routine that ended within this first step gives null (the game
+            // tests its coroutine field against null to start the next one).
+            return c.m_Done ? null : c;
         }
 
         /// <summary>Runs the coroutine up to its next yield and records what it waits for.</summary>
