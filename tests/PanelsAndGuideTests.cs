@@ -122,8 +122,15 @@ namespace Game.Tests
             Assert.Equal(GD_State.Guiding, Step(GD_Step.S5_BoatWeapon));
             Assert.False(pd.GD_Over.value);
 
-            new CMD_GUIDE_Step(GD_Step.S5_BoatWeapon, GD_State.Over).Execute();
+            // Step 5 ends 3 s after the weapon panel was opened and closed, which ends the guide.
+            GameBoot.Run(2.5f);
+            MainScene.OpenPanel<UIBoatWeapon_V>();
+            MainScene.ClosePanel<UIBoatWeapon_V>();
+            GameBoot.Run(3.1f);
+            Assert.Equal(GD_State.Over, Step(GD_Step.S5_BoatWeapon));
+            Assert.Equal(GD_State.Wait, Step(GD_Step.S6_PondHouse));
             Assert.True(pd.GD_Over.value);
+            Assert.True(IsOpen<UIGuideEnd_V>());
         }
 
         [Fact]
@@ -154,6 +161,9 @@ namespace Game.Tests
         [Theory]
         [InlineData(Building_Type.PondCtrRoom, typeof(UIHouse_V))]
         [InlineData(Building_Type.Skin, typeof(UISkin_V))]
+        [InlineData(Building_Type.BoatWeapon, typeof(UIBoatWeapon_V))]
+        [InlineData(Building_Type.Factory, typeof(UIFactory_V))]
+        [InlineData(Building_Type.FreighterStation, typeof(UIFreighter_V))]
         public void AZoneOpensItsPanelWhenThePlayerStopsInsideAndClosesItOnExit(Building_Type building, Type panel)
         {
             GameBoot.Boot();
