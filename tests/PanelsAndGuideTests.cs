@@ -217,7 +217,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SettingsSwitchMusicAndVibrationAndSaveThem()
+        public void SettingsSwitchMusicAndVibrationInThePlayerDataAndMuteTheMixer()
         {
             GameBoot.Boot();
             var pd = GameBoot.PD;
