@@ -44,15 +44,19 @@ namespace Example
             }
 
             var mainScene = Make("MainScene", null, typeof(MainScene));
+            var gameRoot = Make("GameRoot", null, typeof(GameRoot));
             // The UI director sits on the master canvas, with the UI camera and the world-to-UI layer beside the views.
-            var director = Make("UIDirector", mainScene.transform, typeof(RectTransform), typeof(Canvas), typeof(UIDirector)).GetComponent<UIDirector>();
+            // Its own root after GameRoot: the views on it (the HUD's SysBase parts) wake after GameRoot.Awake, as the
+            // game's execution order has it; MainScene finds it with GetUIDirector.
+            var director = Make("UIDirector", null, typeof(RectTransform), typeof(Canvas), typeof(UIDirector)).GetComponent<UIDirector>();
             var canvas = director.viewMasterCanvas = director.GetComponent<Canvas>();
             var uiCamera = Make("UICamera", director.transform, typeof(Camera));
             uiCamera.tag = "UICamera";
             canvas.worldCamera = uiCamera.GetComponent<Camera>();
             Make("UIWorld2UI_V", director.transform, typeof(RectTransform));
+            // The main HUD sits on the master canvas in the scene, shown from the start.
+            Instantiate(Resources.Load<GameObject>("DLGUI/UIMain_V"), director.transform).name = "UIMain_V";
 
-            var gameRoot = Make("GameRoot", null, typeof(GameRoot));
             var camera = Make("Main Camera", gameRoot.transform, typeof(Camera));
             camera.tag = "MainCamera";
             camera.transform.position = new Vector3(0f, 60f, -45f);
@@ -86,8 +90,13 @@ namespace Example
             foreach (var t in new[] { typeof(GuideStep1_Input), typeof(GuideStep2_PushFish), typeof(GuideStep3_Sell),
                          typeof(GuideStep4_Land), typeof(GuideStep5_BoatWeapon), typeof(GuideStep6_PondHouse), typeof(GuideStep7_WorkShop) })
                 Make(t.Name, null, t);
-            Make("CheatPanel", null, typeof(CheatPanel));
-            Make("CheatBtn", null, typeof(CheatBtn));
+            // The cheat door: the panel (its first child the password prompt) and the two corner buttons, on the master canvas.
+            var cheatPanel = Make("CheatPanel", canvas.transform, typeof(RectTransform), typeof(CheatPanel)).GetComponent<CheatPanel>();
+            var prompt = Make("Container", cheatPanel.transform, typeof(RectTransform));
+            cheatPanel.inputField = Make("InputField", prompt.transform, typeof(RectTransform), typeof(TMPro.TMP_InputField)).GetComponent<TMPro.TMP_InputField>();
+            Make("OkBtn", prompt.transform, typeof(RectTransform), typeof(UnityEngine.UI.Button));
+            for (int id = 1; id <= 2; id++)
+                Make("CheatBtn" + id, canvas.transform, typeof(RectTransform), typeof(CheatBtn)).GetComponent<CheatBtn>().btnId = id;
 
             foreach (var go in all.ToArray()) EngineHost.FillPlaceholders(go);
 

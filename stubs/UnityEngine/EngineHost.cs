@@ -36,7 +36,10 @@ namespace UnityEngine
         /// so a test can boot again. Loaded assets stay valid (game statics may hold them), as in the engine.</summary>
         public static void Reset()
         {
-            foreach (var go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null && !go.m_IsAsset) DestroyNow(go);
+            // Objects made by OnDestroy handlers while unloading (a singleton looked up again) go too, as the engine's
+            // scene cleanup removes them; a few passes, since their own OnDestroy may make one more.
+            for (int pass = 0; pass < 4; pass++)
+                foreach (var go in s_Objects.ToArray()) if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_IsAsset) DestroyNow(go);
             s_Objects.RemoveAll(go => go.m_Destroyed); s_Behaviours.RemoveAll(mb => mb.m_Destroyed);  // assets outlive a boot
             s_Coroutines.Clear(); s_Invokes.Clear();
             s_DestroyQueue.Clear(); s_TimedDestroys.Clear(); s_Scenes.Clear(); s_PendingLoads.Clear(); s_PendingUnloads.Clear();

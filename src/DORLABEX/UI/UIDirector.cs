@@ -21,6 +21,32 @@ namespace DORLABEX.UI
         private readonly Dictionary<string, ViewScriptBase> _views = new Dictionary<string, ViewScriptBase>();
 
         /// <summary>
+        /// Views placed in the scene under the director are taken over by their class name: each is
+        /// loaded, and the active ones are opened.
+        /// </summary>
+        private void Start()
+        {
+            foreach (var view in GetComponentsInChildren<ViewScriptBase>(true))
+            {
+                string viewName = view.GetType().Name;
+                if (_views.ContainsKey(viewName))
+                {
+                    continue;
+                }
+                view.director = this;
+                _views[viewName] = view;
+                view.ViewDidLoad();
+                if (view.gameObject.activeSelf)
+                {
+                    view.isOpen = true;
+                    view.ViewWillOpen();
+                    view.ViewDidOpen();
+                    ViewScriptBase.onViewOpened.Emit(view);
+                }
+            }
+        }
+
+        /// <summary>
         /// Does nothing when the view is already open. args reaches the view as _argOpen when it
         /// is a DynamicObject.
         /// </summary>
