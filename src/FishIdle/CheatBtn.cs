@@ -49,6 +49,7 @@ namespace FishIdle
                 {
                     // A wrong press stops the timer and starts the sequence over.
                     StopCoroutine(DelayClearCoroutine);
+                    DelayClearCoroutine = null;
                 }
                 ResetCheat();
             }
@@ -58,6 +59,7 @@ namespace FishIdle
         {
             yield return null;
             yield return new WaitForSeconds(5);
+            DelayClearCoroutine = null;
             ResetCheat();
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Melravan analytics SDK: reports itself initialised (A/B test included) at once,
+// Stand-in for the Melravan analytics SDK: reports itself initialised (A/B test included) at once (a host may hold that back),
 // keeps every tracked event in memory and logs it; nothing is sent anywhere.
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,8 +10,8 @@ namespace MelravanSdk
         /// <summary>Every event tracked so far: its name and its JSON payload.</summary>
         public static readonly List<(string name, string payload)> Events = new List<(string name, string payload)>();
 
-        public static bool Initialized => true;
-        public static bool AbTestInitialized => true;
+        public static bool Initialized { get; set; } = true;
+        public static bool AbTestInitialized { get; set; } = true;
         public static string DeviceId => "stand-in-device-id";
 
         public static void Track(string name, string payloadJson)

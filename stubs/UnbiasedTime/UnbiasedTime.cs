@@ -1,4 +1,5 @@
-// Stand-in for the Unbiased Time asset (cheat-proof device time): Now() is the plain system clock.
+// Stand-in for the Unbiased Time asset (cheat-proof device time): Now() is the system clock less timeOffset seconds
+// (the asset's correction for a device clock that was moved; 0 here unless a test sets it, e.g. to cross midnight).
 using System;
 using UnityEngine;
 
@@ -20,5 +21,7 @@ public class UnbiasedTime : MonoBehaviour
         }
     }
 
-    public DateTime Now() => DateTime.Now;
+    public long timeOffset;
+
+    public DateTime Now() => DateTime.Now.AddSeconds(-timeOffset);
 }

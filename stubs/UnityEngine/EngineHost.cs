@@ -36,15 +36,21 @@ namespace UnityEngine
         /// so a test can boot again. Loaded assets stay valid (game statics may hold them), as in the engine.</summary>
         public static void Reset()
         {
-            // Objects made by OnDestroy handlers while unloading (a singleton looked up again) go too, as the engine's
-            // scene cleanup removes them; a few passes, since their own OnDestroy may make one more.
+            // Latest first, so what a later object's OnDestroy looks up (a manager made before it) is still there. Objects
+            // made by OnDestroy handlers while unloading go too, as the engine's scene cleanup removes them; a few
+            // passes, since their own OnDestroy may make one more.
             for (int pass = 0; pass < 4; pass++)
-                foreach (var go in s_Objects.ToArray()) if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_IsAsset) DestroyNow(go);
+            {
+                var objs = s_Objects.ToArray();
+                for (int i = objs.Length - 1; i >= 0; i--)
+                    if (!objs[i].m_Destroyed && objs[i].m_Transform.m_Parent == null && !objs[i].m_IsAsset) DestroyNow(objs[i]);
+            }
             s_Objects.RemoveAll(go => go.m_Destroyed); s_Behaviours.RemoveAll(mb => mb.m_Destroyed);  // assets outlive a boot
             s_Coroutines.Clear(); s_Invokes.Clear();
             s_DestroyQueue.Clear(); s_TimedDestroys.Clear(); s_Scenes.Clear(); s_PendingLoads.Clear(); s_PendingUnloads.Clear();
             s_Building = s_Waking = s_DontDestroy = null;
             Resources.ClearCache();
+            Input.s_Held.Clear();
             Time.Reset();
         }
 
@@ -59,6 +65,12 @@ namespace UnityEngine
         {
             foreach (var mb in s_Behaviours.ToArray())
                 if (!mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) Messages.Send(mb, methodName, args);
+        }
+
+        /// <summary>Holds a key down (Input.GetKey reads true) or lets it go, as a keyboard would.</summary>
+        public static void HoldKey(KeyCode key, bool held)
+        {
+            if (held) Input.s_Held.Add(key); else Input.s_Held.Remove(key);
         }
 
         /// <summary>Gives the null serialized reference fields of the object's components blank objects (or the scene's

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Input, KeyCode and QualitySettings: no device, so no key is held, axes are 0
-// and there are no touches; the quality level is only stored.
+// Stand-in for UnityEngine.Input, KeyCode and QualitySettings: no device, so axes are 0 and there are no touches;
+// a key is held only while the host holds it (EngineHost.HoldKey); the quality level is only stored.
 namespace UnityEngine
 {
     public enum KeyCode { None = 0, X = 120, LeftShift = 304, LeftControl = 306 }
@@ -9,7 +9,8 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount => 0;
         public static Vector3 mousePosition => Vector3.zero;
-        public static bool GetKey(KeyCode key) => false;
+        internal static readonly System.Collections.Generic.HashSet<KeyCode> s_Held = new System.Collections.Generic.HashSet<KeyCode>();
+        public static bool GetKey(KeyCode key) => s_Held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => false;
         public static float GetAxis(string axisName) => 0;
     }
