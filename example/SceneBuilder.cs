@@ -98,6 +98,8 @@ namespace Example
             boat.AddComponent<Rigidbody>();
             boat.AddComponent<BoxCollider>();
             boat.layer = LayerMask.NameToLayer("Boat");
+            // The player's walking settings, an asset the scene references.
+            FindObjectOfType<PlayerCtr>().conf = Resources.Load<PlayerCtrConf>("SOConf/PlayerCtrConf");
             var landTrigger = Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger)).GetComponent<BoatLandTrigger>();
             landTrigger.boatLayerMask = LayerMask.GetMask("Boat");
             landTrigger.playerLayerMask = LayerMask.GetMask("Player");

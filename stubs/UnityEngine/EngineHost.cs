@@ -77,6 +77,7 @@ namespace UnityEngine
             var mbs = s_Behaviours.ToArray();
             foreach (var mb in mbs) if (Runnable(mb)) StartIfNeeded(mb);
             Run(mbs, "FixedUpdate");
+            foreach (Rigidbody rb in SceneObjects(typeof(Rigidbody), false)) rb.Simulate(Time.deltaTime);
             Resume(y => y is WaitForFixedUpdate);
             Run(s_Behaviours.ToArray(), "Update");
             RunInvokes();

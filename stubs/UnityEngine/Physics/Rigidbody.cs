@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Rigidbody, CharacterJoint and their enums: settings and velocity are kept,
-// MovePosition/MoveRotation move the transform at once; there is no simulation (velocity does not move
-// the body, AddForce only changes velocity as one fixed step of ForceMode.Force on mass 1).
+// MovePosition/MoveRotation move the transform at once; the only simulation is that the physics step after
+// FixedUpdate moves a non-kinematic body by its velocity (no gravity, drag or contacts; AddForce only changes
+// velocity as one fixed step of ForceMode.Force on mass 1).
 namespace UnityEngine
 {
     public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
@@ -19,6 +20,12 @@ namespace UnityEngine
         public void MovePosition(Vector3 position) => transform.position = position;
         public void MoveRotation(Quaternion rot) => transform.rotation = rot;
         public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime;
+
+        // The physics step (EngineHost runs it after FixedUpdate): the body moves by its velocity.
+        internal void Simulate(float dt)
+        {
+            if (!isKinematic && velocity != Vector3.zero) transform.position += velocity * dt;
+        }
     }
 
     public class CharacterJoint : Component
