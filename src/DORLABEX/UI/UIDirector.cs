@@ -47,6 +47,23 @@ namespace DORLABEX.UI
         }
 
         /// <summary>
+        /// Unloading with its scene, the director closes the views still open, so they stop listening
+        /// to the game's events (views add their listeners on open and remove them on close).
+        /// </summary>
+        private void OnDestroy()
+        {
+            foreach (var view in _views.Values)
+            {
+                if (!ReferenceEquals(view, null) && view.isOpen)
+                {
+                    view.isOpen = false;
+                    view.ViewWillClose();
+                    view.ViewDidClose();
+                }
+            }
+        }
+
+        /// <summary>
         /// Does nothing when the view is already open. args reaches the view as _argOpen when it
         /// is a DynamicObject.
         /// </summary>
