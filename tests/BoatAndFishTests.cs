@@ -97,7 +97,8 @@ namespace Game.Tests
             var loop = GameLoop.Instance;
             int cap = loop.fishCapacity, step = DataManager.Instance.GetGeneral().refreshFishNum;
             float interval = DataManager.Instance.GetGeneral().fishRespawnTime;
-            foreach (var fish in LiveFish().Take(step + 1)) Hit(fish);
+            var atk = Briva.CalATK();
+            foreach (var fish in LiveFish().Where(f => f.entity.fishInfo.blood <= atk).Take(step + 1)) Hit(fish);
             GameBoot.Run(DeathToBoat);
             Assert.Equal(cap - step - 1, Population);
 
@@ -110,6 +111,39 @@ namespace Game.Tests
             Assert.Equal(cap, Population);
             GameBoot.Run(interval);
             Assert.Equal(cap, Population);
+        }
+
+        [Fact]
+        public void TheFishAdBuffHalvesTheRespawnWait()
+        {
+            Random.InitState(17);
+            Boot();
+            int cap = GameLoop.Instance.fishCapacity, step = DataManager.Instance.GetGeneral().refreshFishNum;
+            var atk = Briva.CalATK();
+            foreach (var fish in LiveFish().Where(f => f.entity.fishInfo.blood <= atk).Take(step)) Hit(fish);
+            GameBoot.Run(DeathToBoat);
+            Assert.Equal(cap - step, Population);
+
+            float wait = GameLoop.Instance.fishSpawn.respawnWaitTime;
+            Assert.True(wait > 2f);
+            GameBoot.Find<AdBuffManager>().AddBuff(CDTimerType.AD_FISH_CD, 60f);
+            GameBoot.Run(wait / 2f + 0.5f);
+            Assert.Equal(cap, Population);
+        }
+
+        [Fact]
+        public void CaughtFishStayCaughtAcrossARestart()
+        {
+            Random.InitState(18);
+            var data = Boot();
+            int cap = GameLoop.Instance.fishCapacity;
+            var atk = Briva.CalATK();
+            foreach (var fish in LiveFish().Where(f => f.entity.fishInfo.blood <= atk).Take(3)) Hit(fish);
+            GameBoot.Run(DeathToBoat);
+            EngineHost.Broadcast("OnApplicationQuit");
+
+            Boot(data);
+            Assert.Equal(cap - 3, Population);
         }
 
         [Fact]
