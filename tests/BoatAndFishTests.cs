@@ -12,17 +12,10 @@ namespace Game.Tests
 {
     /// <summary>Jobs 1, 2, 3 and 28: the boat's weapon catches fish, the sea refills, the player goes ashore and
     /// boards again, a full boat puts the weapon away.</summary>
-    public class BoatAndFishTests : System.IDisposable
+    public class BoatAndFishTests
     {
-        /// <summary>Boots and runs until the main scene is up and the sea is filled. The game's static object pool
-        /// would hand out objects a former boot destroyed: it is emptied first, as the game's MonoPool.Clear does.</summary>
-        static string Boot(string data = null)
-        {
-            MonoPool.Clear();
-            return GameBoot.Boot(data, 60);
-        }
-
-        public void Dispose() => MonoPool.Clear();
+        /// <summary>Boots and runs until the main scene is up and the sea is filled.</summary>
+        static string Boot(string data = null) => GameBoot.Boot(data, 60);
 
         static BrivaRioController Briva => GameBoot.Find<BrivaRioController>();
         static TotalCSVTablesSO Tables => GameBoot.Find<MgrSO>().csvTablesSo;
