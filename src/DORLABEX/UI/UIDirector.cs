@@ -113,18 +113,6 @@ namespace DORLABEX.UI
             }
         }
 
-        /// <summary>
-        /// The views still open when the director goes (its scene unloads) are closed, so they stop
-        /// listening to the game's events.
-        /// </summary>
-        private void OnDestroy()
-        {
-            foreach (var viewName in new List<string>(_views.Keys))
-            {
-                CloseView(viewName, null, true);
-            }
-        }
-
         private ViewScriptBase GetView(string viewName)
         {
             ViewScriptBase view;
