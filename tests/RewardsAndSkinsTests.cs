@@ -19,13 +19,10 @@ namespace Game.Tests
 
         static T Table<T>() where T : ScriptableObject => DataManager.Instance.GetTable<T>();
 
-        /// <summary>Boots with the main HUD shown (reward icons fly to it).</summary>
         static void Boot()
         {
             GameBoot.Boot();
             AdService.current.FastForward = false;
-            MainScene.OpenPanel<UIMain_V>();
-            EngineHost.Step(1);
         }
 
         static void Click(Component c) => c.GetComponent<Button>().onClick.Invoke();
