@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using DORLABEX.Math;
 using FishIdle;
 using DORLABEX.UI;
@@ -26,9 +25,7 @@ namespace Game.Tests
             Object.FindObjectsOfType<FishView>().Where(v => v.entity != null && v.entity.alive).ToArray();
 
         /// <summary>A physics trigger message, as the engine sends it to a trigger zone.</summary>
-        static void Touch(TriggerEventBase zone, string message, Collider other) =>
-            typeof(TriggerEventBase).GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(zone, new object[] { other });
+        static void Touch(TriggerEventBase zone, string message, Collider other) => GameBoot.Trigger(zone, message, other);
 
         static void Hit(FishView fish) => Touch(WeaponZone, "OnTriggerEnter", fish.fishCollider);
 

@@ -39,6 +39,16 @@ namespace Game.Tests
             UnityEngine.Object.DontDestroyOnLoad(go);
         }
 
+        /// <summary>A physics trigger message (OnTriggerEnter/Stay/Exit), as the engine sends it to the component.</summary>
+        public static void Trigger(Component target, string message, Collider other)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (m != null) { m.Invoke(target, new object[] { other }); return; }
+            }
+        }
+
         public static PlayerData PD => UnityEngine.Object.FindObjectOfType<PlayerData>();
 
         public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>(true);

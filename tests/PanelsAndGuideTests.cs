@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using DORLABEX.Math;
 using DORLABEX.UI;
 using FishIdle;
@@ -42,8 +41,7 @@ namespace Game.Tests
         static HugeNum EarnSpeed => GameBoot.Find<BrivaRioController>().FactoryEarnSpeed();
 
         /// <summary>The engine's trigger messages, as the physics step sends them to the zone.</summary>
-        static void Trigger(TriggerEventBase zone, string message, Collider other) =>
-            typeof(TriggerEventBase).GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(zone, new object[] { other });
+        static void Trigger(TriggerEventBase zone, string message, Collider other) => GameBoot.Trigger(zone, message, other);
 
         static Collider PlayerBody => GameBoot.Find<PlayerCtr>().GetComponent<Collider>();
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using DORLABEX.Advertisement;
 using DORLABEX.EventDispacher;
 using DORLABEX.Math;
@@ -44,8 +43,7 @@ namespace Game.Tests
         }
 
         /// <summary>The engine's trigger message.</summary>
-        static void OnTriggerEnter(MonoBehaviour target, Collider other) =>
-            target.GetType().GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, new object[] { other });
+        static void OnTriggerEnter(MonoBehaviour target, Collider other) => GameBoot.Trigger(target, "OnTriggerEnter", other);
 
         static UISkinItem SkinItem(int id) => Object.FindObjectsOfType<UISkinItem>().First(i => i.skinId == id);
 

@@ -1,4 +1,3 @@
-using System.Reflection;
 using DORLABEX.EventDispacher;
 using DORLABEX.Math;
 using DORLABEX.UI;
@@ -20,14 +19,7 @@ namespace Game.Tests
         private static T Table<T>() where T : ScriptableObject => MBSingleton<DataManager>.Instance._sysBox.totalCsvTablesSo.GetTable<T>();
 
         // The engine sends the trigger messages to the zone when the walking player's collider enters, stays and leaves.
-        private static void Send(Component zone, string message, Collider other)
-        {
-            for (var t = zone.GetType(); t != null; t = t.BaseType)
-            {
-                var m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (m != null) { m.Invoke(zone, new object[] { other }); return; }
-            }
-        }
+        private static void Send(Component zone, string message, Collider other) => GameBoot.Trigger(zone, message, other);
 
         private static Collider Player => GameBoot.Find<PlayerCtr>().GetComponent<Collider>();
 
