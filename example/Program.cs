@@ -1,6 +1,7 @@
 // The host: registers the game's two scenes, starts "LauncherScene" as the game does and runs frames.
 using System;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Example
 {
@@ -12,7 +13,9 @@ namespace Example
             SceneBuilder.Boot();
             EngineHost.Step(frames);
             EngineHost.Broadcast("OnApplicationQuit");
-            Debug.Log($"Ran {frames} frames ({Time.time:0.0} s of game time).");
+            var pd = Object.FindObjectOfType<FishIdle.PlayerData>();
+            Debug.Log($"Ran {frames} frames ({Time.time:0.0} s of game time): {Object.FindObjectsOfType<FishIdle.Game.FishView>().Length} fish in the sea, " +
+                      $"freighter at {Object.FindObjectOfType<FishIdle.BoatMoveBehaviour>()?.transform.position}, gold {pd?.goldCount.value}, factory {Object.FindObjectOfType<FishIdle.FactoryWorkCtr>()?.curStateId}.");
             return 0;
         }
     }
