@@ -242,22 +242,22 @@ namespace Game.Tests
             GameBoot.Boot();
             var ws = Table<WorkShopTable>();
             var freighter = Table<FreighterTable>();
-            var weapon = Table<BoatWeaponTable>();
             HugeNum cost;
-            System.Action click, command;
-            System.Func<string> state;
+            UpgradeBtn button;
+            System.Action command;
             switch (what)
             {
                 case "WorkshopUnlock":
                     cost = ws.GetUnlockCost(1);
                     EnterZone(Building_Type.WorkShop1);
-                    click = () => ClickLockTip(1);
+                    button = LockTip(1).GetComponentInChildren<UpgradeBtn>();
                     command = () => new CMD_WS_Ulock(1).Execute();
                     break;
                 case "WorkshopUpgrade":
                 case "WorkshopAdvance":
                     new CMD_WS_Ulock(1).ExecuteForce();
-                    if (what == "WorkshopAdvance")
+                    bool advance = what == "WorkshopAdvance";
+                    if (advance)
                     {
                         PD.WS_Level.Set(1, ws.GetCurProductInfo(1).maxLevel);
                         PD.WS_States.Set(1, WSState.Unlock_Advance);
@@ -266,34 +266,38 @@ namespace Game.Tests
                     PD.goldCount.Set(cost - 1);
                     EnterZone(Building_Type.WorkShop1);
                     var wsView = GameBoot.Find<UIWorkShop_V>();
-                    click = () => Click(what == "WorkshopAdvance" ? wsView.refBT_Advance : wsView.refBT_Grade);
-                    command = what == "WorkshopAdvance" ? (System.Action)(() => new CMD_WS_Advance(1).Execute()) : () => new CMD_WS_Upgrade(1).Execute();
+                    button = advance ? wsView.refBT_Advance : wsView.refBT_Grade;
+                    command = advance ? (System.Action)(() => new CMD_WS_Advance(1).Execute()) : () => new CMD_WS_Upgrade(1).Execute();
                     break;
                 case "FreighterUpgrade":
                 case "FreighterAdvance":
-                    if (what == "FreighterAdvance") PD.FreighterLevel.Set(freighter.GetCurInfo()._levels.Count);
+                    bool forward = what == "FreighterAdvance";
+                    if (forward) PD.FreighterLevel.Set(freighter.GetCurInfo()._levels.Count);
                     cost = freighter.GetCurCost();
                     PD.goldCount.Set(cost - 1);
                     var fView = OpenView<UIFreighter_V>(Building_Type.FreighterStation);
-                    click = () => Click(what == "FreighterAdvance" ? fView.refBT_Forward : fView.refBT_Grade);
-                    command = what == "FreighterAdvance" ? (System.Action)(() => new CMD_Freighter_ForwanAdvance().Execute()) : () => new CMD_Freighter_UpGrade().Execute();
+                    button = forward ? fView.refBT_Forward : fView.refBT_Grade;
+                    command = forward ? (System.Action)(() => new CMD_Freighter_ForwanAdvance().Execute()) : () => new CMD_Freighter_UpGrade().Execute();
                     break;
                 default:
-                    cost = weapon.GetCost();
+                    cost = Table<BoatWeaponTable>().GetCost();
                     PD.goldCount.Set(cost - 1);
-                    var wView = OpenView<UIBoatWeapon_V>(Building_Type.BoatWeapon);
-                    click = () => Click(wView.refBT_Grade);
+                    button = OpenView<UIBoatWeapon_V>(Building_Type.BoatWeapon).refBT_Grade;
                     command = () => new CMD_BW_Upgrade().Execute();
                     break;
             }
             PD.goldCount.Set(cost - 1);
-            EngineHost.Step(1);
-            state = () => $"ws {PD.WS_States.Get(1)} {PD.WS_Stage.Get(1)}/{PD.WS_Level.Get(1)} freighter {PD.FreighterStage.value}/{PD.FreighterLevel.value} weapon {PD.BoatWeaponID.value}/{PD.BoatWeaponLevel.value}";
-            var before = state();
+            GameBoot.Run(0.2f);
+            string State() => $"ws {PD.WS_States.Get(1)} {PD.WS_Stage.Get(1)}/{PD.WS_Level.Get(1)} freighter {PD.FreighterStage.value}/{PD.FreighterLevel.value} weapon {PD.BoatWeaponID.value}/{PD.BoatWeaponLevel.value}";
+            var before = State();
 
-            click();
+            // The button shows it cannot be afforded; a touch on it and the command itself both refuse.
+            Assert.True(button.gameObject.activeInHierarchy);
+            Assert.False(button.btn.interactable);
+            button.btn.onClick.Invoke();
+            EngineHost.Step(1);
             command();
-            Assert.Equal(before, state());
+            Assert.Equal(before, State());
             Assert.Equal(cost - 1, PD.goldCount.value);
         }
 
