@@ -58,6 +58,10 @@ namespace Game.Tests
             int reward = table.GetUpgradeReward();
             var pondSkin = skins.infos.First(s => s.unlockType == UnLockType.Pond_Level && s.unlockNum == 2);
             Assert.Equal(SkinState._1_Lock, PD.SkinStates.Get(pondSkin.id));
+            // A visit to the skin shop: its rows are kept, hidden, and still follow gems and skin states.
+            MainScene.OpenPanel<UISkin_V>();
+            EngineHost.Step(1);
+            MainScene.ClosePanel<UISkin_V>();
 
             var btn = GameBoot.Find<FishPondUpgradeBtn>();
             PD.CurrentExp.Set(table.GetCurTotalExp());
@@ -73,6 +77,12 @@ namespace Game.Tests
             Assert.False(IsOpen<UIFishPond_V>());
             Assert.False(btn.gameObject.activeSelf);
             Assert.Equal(SkinState._2_NotOwn, PD.SkinStates.Get(pondSkin.id));
+            Assert.Equal("LV.2", GameBoot.Find<UIMain_V>().refCurrentLv.text);
+            // The reopened shop offers what the gems cover.
+            MainScene.OpenPanel<UISkin_V>();
+            EngineHost.Step(1);
+            Assert.Equal(skins.infos.Where(s => s.tokenType == TokenType.Gem).Select(s => PD.SkinStates.Get(s.id) == SkinState._2_NotOwn && s.cost <= PD.Gem.value),
+                skins.infos.Where(s => s.tokenType == TokenType.Gem).Select(s => SkinItem(s.id).btn_Buy.button.interactable));
         }
 
         [Fact]

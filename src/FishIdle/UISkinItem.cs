@@ -190,11 +190,11 @@ namespace FishIdle
             {
                 case SkinState._1_Lock:
                     btn_unLock.gameObject.SetActive(true);
-                    btn_unLock.GetComponentInChildren<I2FormatText>().TextFormate(info.unlockNum.ToString());
+                    btn_unLock.GetComponentInChildren<I2FormatText>(true).TextFormate(info.unlockNum.ToString());
                     break;
                 case SkinState._2_NotOwn:
                     btn_Buy.gameObject.SetActive(true);
-                    btn_Buy.gameObject.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = $"<sprite name=\"1f60b\">x{info.cost}";
+                    btn_Buy.gameObject.GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text = $"<sprite name=\"1f60b\">x{info.cost}";
                     // The buy button stays visible, but it only responds when the gem count covers
                     // the cost.
                     bool active = playerData.Gem.value >= info.cost;
