@@ -143,6 +143,10 @@ namespace Game.Tests
             Assert.Equal(new DORLABEX.Math.HugeNum(5000), pd.goldCount.value);
             Cheat("金币翻倍").Select(0);   // "?" does not parse: no change
             Assert.Equal(new DORLABEX.Math.HugeNum(5000), pd.goldCount.value);
+            Cheat("金币翻倍").Select(4);   // "1k"
+            Assert.Equal(new DORLABEX.Math.HugeNum(5, 6), pd.goldCount.value);
+            Cheat("加金币").Select(3);     // "1t"
+            Assert.Equal(new DORLABEX.Math.HugeNum(1, 12) + new DORLABEX.Math.HugeNum(5, 6), pd.goldCount.value);
 
             var pond = DataManager.Instance.GetTable<FishPondTable>();
             int total = pond.GetCurTotalExp();

@@ -33,6 +33,8 @@ namespace Game.Tests
             Assert.Equal("2.5K", (HugeNum.Parse("3K") - HugeNum.Parse("500")).ToString());
             Assert.True(HugeNum.Parse("1.5K") == new HugeNum(1500));
             Assert.True(HugeNum.Parse("1.5K") > new HugeNum(1499) && HugeNum.Parse("1.5K") < new HugeNum(1501));
+            // The four capitals are read in small letters too, as the cheat console writes them.
+            Assert.Equal(new[] { 3, 6, 9, 12 }.Select(e => new HugeNum(5, e)), new[] { "5k", "5m", "5b", "5t" }.Select(HugeNum.Parse));
             Assert.True(HugeNum.Parse("2aa") >= new HugeNum(2, 15) && HugeNum.Parse("1aaa") > HugeNum.Parse("999zz"));
             // Every order of magnitude prints with its suffix and reads back to the same value.
             for (int e = 0; e < 2100; e++)
@@ -46,7 +48,6 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("5k")]     // suffixes after the four capitals are two or more small letters
         [InlineData("5KK")]
         [InlineData("5Zz")]
         [InlineData("abc")]    // no digits at all

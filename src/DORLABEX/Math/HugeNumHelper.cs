@@ -82,13 +82,13 @@ namespace DORLABEX.Math
 
         /// <summary>
         /// The power of ten a suffix stands for, the reverse of ExponentToSuffix: "" gives 0, "K" 3,
-        /// "aa" 15. False for anything else.
+        /// "aa" 15; the four capitals are also read in small letters ("k" 3, "t" 12). False for anything else.
         /// </summary>
         public static bool SuffixToExponent(string suffix, out int exp)
         {
             exp = 0;
             suffix = suffix.Trim();
-            int index = System.Array.IndexOf(SHORT_SUFFIXES, suffix);
+            int index = System.Array.IndexOf(SHORT_SUFFIXES, suffix.Length == 1 ? suffix.ToUpperInvariant() : suffix);
             if (index >= 0)
             {
                 exp = index * 3;
