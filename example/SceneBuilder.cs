@@ -98,9 +98,9 @@ namespace Example
                 trigger.m_BuildingType = type;
                 trigger.layerMask = 1 << LayerMask.NameToLayer("Player");
             }
-            // The boat is a rigid body with its collider on the layer "Boat".
+            // The boat is a rigid body with its collider on the layer "Boat"; its drag stops it once the stick is released.
             var boat = FindObjectOfType<BoatCtr>().gameObject;
-            boat.AddComponent<Rigidbody>();
+            boat.AddComponent<Rigidbody>().drag = 2f;
             boat.AddComponent<BoxCollider>();
             boat.layer = LayerMask.NameToLayer("Boat");
             // The player's walking settings, an asset the scene references.

@@ -244,6 +244,12 @@ namespace Game.Tests
             stick.OnPointerUp(new PointerEventData());
             Assert.True(boat.transform.position.x > boatFrom.x + 1f);
             Assert.Same(boat.playerPoint, player.transform.parent);
+            // Released at full speed, the boat's drag stops it within a few seconds, inside the sea.
+            GameBoot.Run(3f);
+            var stopped = boat.transform.position;
+            GameBoot.Run(3f);
+            Assert.True(Vector3.Distance(stopped, boat.transform.position) < 0.05f, $"{stopped} -> {boat.transform.position}");
+            Assert.True(stopped.magnitude < GameBoot.Find<FishMoveEnv>().radius);
 
             Touch(GameBoot.Find<BoatLandTrigger>(), "OnTriggerStay", boat.GetComponent<Collider>());
             GameBoot.Run(3.5f);
