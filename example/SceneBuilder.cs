@@ -78,6 +78,9 @@ namespace Example
             Make("BoatStopPoint", null).tag = "BoatStopPoint";
 
             var factory = Make("Factory", null, typeof(WorkInfoRefs), typeof(FactoryWorkCtr), typeof(FactoryModelCtr));
+            // The factory's building icon: the dock coming into view (the engine's OnBecameVisible) unloads the boat.
+            Make("FactoryIcon", factory.transform, typeof(SpriteRenderer), typeof(BuildingIconTrigger))
+                .GetComponent<BuildingIconTrigger>().buildingType = Building_Type.Factory;
             for (int id = 1; id <= 3; id++)
             {
                 var ws = Make("WorkShop" + id, null, typeof(WorkInfoRefs), typeof(WSWorkCtr));
@@ -108,8 +111,8 @@ namespace Example
             var landTrigger = Make("BoatLandTrigger", null, typeof(BoxCollider), typeof(BoatLandTrigger)).GetComponent<BoatLandTrigger>();
             landTrigger.boatLayerMask = LayerMask.GetMask("Boat");
             landTrigger.playerLayerMask = LayerMask.GetMask("Player");
-            // The boat's weapon, with the trigger zone that hits fish.
-            var weapon = Make("BoatWeapon", boat.transform, typeof(SphereCollider), typeof(WeaponCtr));
+            // The boat's weapon, sized by its Range, with the trigger zone that hits fish.
+            var weapon = Make("BoatWeapon", boat.transform, typeof(SphereCollider), typeof(WeaponCtr), typeof(BoatWeaponSizeCtr));
             Make("WeaponTrigger", weapon.transform, typeof(SphereCollider), typeof(TriggerEventBase))
                 .GetComponent<TriggerEventBase>().layerMask = LayerMask.GetMask("Fish");
             // The x2 buttons over the factory, the workshops and the freighter (world-to-UI layer), each opening the ad buff panel.

@@ -274,6 +274,10 @@ namespace Game.Tests
             Assert.Equal(level + 1, (int)levelUp["aflevel"]);
             Assert.Equal(level, (int)levelUp["beflevel"]);
 
+            GameBoot.Find<UIMain_V>().refSetIcon.button.onClick.Invoke();   // the HUD's settings button reports its click
+            var click = LastEvent("melravan_game_buttonclick");
+            Assert.Equal(("设置", 1), ((string)click["buttonname"], (int)click["buttonresult"]));
+
             EngineHost.Broadcast("OnApplicationQuit");
             Assert.Equal((int)Time.unscaledTime, (int)LastEvent("melravan_game_logout")["onlinetime"]);
         }

@@ -39,13 +39,14 @@ namespace Game.Tests
             UnityEngine.Object.DontDestroyOnLoad(go);
         }
 
-        /// <summary>A physics trigger message (OnTriggerEnter/Stay/Exit), as the engine sends it to the component.</summary>
-        public static void Trigger(Component target, string message, Collider other)
+        /// <summary>A message the engine sends to the component: a physics trigger's (OnTriggerEnter/Stay/Exit, with the
+        /// other collider) or a renderer's (OnBecameVisible/Invisible, no argument); the stand-in sends neither.</summary>
+        public static void Trigger(Component target, string message, params object[] args)
         {
             for (var t = target.GetType(); t != null; t = t.BaseType)
             {
                 var m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (m != null) { m.Invoke(target, new object[] { other }); return; }
+                if (m != null) { m.Invoke(target, args); return; }
             }
         }
 

@@ -102,15 +102,17 @@ namespace Game.Tests
             var pd = GameBoot.PD;
             GameBoot.Find<CustomFloatingJoystick>().OnPointerDown(new PointerEventData());
 
-            // Step 2 starts when the hold is full and ends 3 s after the catch is pushed ashore; step 3 is not taken.
+            // Step 2 starts when the hold is full and ends 3 s after the catch is pushed ashore at the factory's icon
+            // (seen past the icons' hold of 5 s from the start); step 3 is not taken.
             pd.Boat_Fish.Set(GameBoot.Find<MgrSO>().GetTable<BoatWeaponTable>().GetCurMaxWareHouse());
             Assert.Equal(GD_State.Guiding, Step(GD_Step.S2_PushFish));
-            GameBoot.Run(2.5f);
-            GlobalEvent.PushFishEvent.Emit();
+            GameBoot.Run(5f);
+            GameBoot.Trigger(GameBoot.Find<BuildingIconTrigger>(), "OnBecameVisible");
             GameBoot.Run(2.5f);
             Assert.Equal(GD_State.Guiding, Step(GD_Step.S2_PushFish));
             GameBoot.Run(1f);
             Assert.Equal(GD_State.Over, Step(GD_Step.S2_PushFish));
+            Assert.True(pd.Boat_Fish.value.IsZero());
             Assert.Equal(GD_State.NotStep, Step(GD_Step.S3_Sell));
             Assert.Equal(GD_State.Guiding, Step(GD_Step.S4_Land));
 

@@ -32,19 +32,30 @@ namespace Game.Tests
 
         private static string Str(HugeNum n) => n.ToString();
 
+        /// <summary>The factory's icon goes out of view and back (the engine's messages): the boat unloads at the dock,
+        /// once the guide lets it and the icons' hold of 5 s from the start is over.</summary>
+        private static void SeeTheFactory()
+        {
+            var icon = GameBoot.Find<BuildingIconTrigger>();
+            GameBoot.Trigger(icon, "OnBecameInvisible");
+            GameBoot.Trigger(icon, "OnBecameVisible");
+        }
+
         // ---- 4. Unload the catch at the dock ----
 
         [Fact]
         public void UnloadingMovesTheBoatsFishToTheFactory()
         {
             var pd = Boot();
+            new CMD_GUIDE_Close().Execute();   // the guide holds the unload back until its step 2
+            GameBoot.Run(5f);
             pd.Boat_Fish.Set(new HugeNum(35));
             int completed = 0;
             DORLABEX.EventDispacher.SignalHandler onDone = () => completed++;
             GlobalEvent.fishUnloadCompleted.Add(onDone);
             try
             {
-                GlobalEvent.PushFishEvent.Emit();
+                SeeTheFactory();
                 GameBoot.Run(3f);
             }
             finally { GlobalEvent.fishUnloadCompleted.Remove(onDone); }
@@ -59,22 +70,24 @@ namespace Game.Tests
         public void UnloadingRunsOnceAtATimeAndAnEmptyBoatDoesNotBlockTheNext()
         {
             var pd = Boot();
+            new CMD_GUIDE_Close().Execute();
+            GameBoot.Run(5f);
             int completed = 0;
             DORLABEX.EventDispacher.SignalHandler onDone = () => completed++;
             GlobalEvent.fishUnloadCompleted.Add(onDone);
             try
             {
                 // An empty boat: nothing to unload, nothing completed.
-                GlobalEvent.PushFishEvent.Emit();
+                SeeTheFactory();
                 GameBoot.Run(0.5f);
                 Assert.Equal(0, completed);
                 Assert.True(pd.FC_Fish.value.IsZero());
 
                 // The next catch still unloads, and a second push while it runs starts no second unload.
                 pd.Boat_Fish.Set(new HugeNum(40));
-                GlobalEvent.PushFishEvent.Emit();
+                SeeTheFactory();
                 GameBoot.Run(0.1f);
-                GlobalEvent.PushFishEvent.Emit();
+                SeeTheFactory();
                 GameBoot.Run(3f);
             }
             finally { GlobalEvent.fishUnloadCompleted.Remove(onDone); }

@@ -168,6 +168,9 @@ namespace Game.Tests
             var art = GameBoot.Find<BoatCtr>().boatArtTrans;
             Assert.Equal(1, art.childCount);
             Assert.StartsWith(table.GetInfoByID(2).Boat_3D.name, art.GetChild(0).name);
+            // Its Range grows the weapon (from the first weapon's size, 1) over the grow tween.
+            GameBoot.Run(1.1f);
+            Assert.Equal(1f + table.GetInfoByID(2).Range, GameBoot.Find<BoatWeaponSizeCtr>().transform.localScale.x, 3);
         }
 
         // ------------------------------------------------------------------ rules
