@@ -55,9 +55,11 @@ namespace Game.Tests
             float span = GameBoot.PD.offlineTotalTime.value;
             Assert.InRange(span, 3600f, 3660f);
             Assert.True(GameBoot.PD.goldCount.value == HugeNum.zero);
+            Assert.Matches(@"\d\d:\d\d:\d\d$", GameBoot.Find<UIOffline_V>().refInfo.text);   // the time away
 
             MainScene.OpenPanel<UIMain_V>();   // the HUD the gold icons fly to
             GameBoot.Find<UIOffline_V>().refBT_Close.button.onClick.Invoke();
+            Assert.False(IsOpen<UIOffline_V>());   // one tap pays once and closes
 
             // The reward is read at the opening, a moment before the span shown (both from the same clock).
             HugeNum gold = GameBoot.PD.goldCount.value;
@@ -233,6 +235,10 @@ namespace Game.Tests
             set.refTogMusic.isOn = true;
             Assert.True(pd.Switch_Music.value);
             Assert.Equal(0f, Volume());
+
+            EngineHost.Step(1);
+            set.transform.Find("BT_Close").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.False(IsOpen<UISet_V>());
         }
 
         [Fact]
@@ -258,6 +264,9 @@ namespace Game.Tests
                 set.refEnglishBtn.button.onClick.Invoke();
                 Assert.Equal("English", LocalizationManager.CurrentLanguage);
                 Assert.Equal(2, changes);
+
+                set.refLauguageDp.value = set.refLauguageDp.options.FindIndex(o => o.text == "中文");
+                Assert.Equal("Chinese", LocalizationManager.CurrentLanguage);
             }
             finally
             {

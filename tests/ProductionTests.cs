@@ -183,6 +183,9 @@ namespace Game.Tests
             HugeNum cost = FcTable.GetCurCost();
             pd.goldCount.Set(cost + new HugeNum(7));
             var view = OpenFactoryPanel();
+            // The fish per job now and after the upgrade, not "System.String[]".
+            Assert.EndsWith(Str(FcTable.GetFC_Cur()), view.refFC_UpgradeBeforMess.text);
+            Assert.EndsWith(Str(FcTable.GetFC_Next()), view.refFC_UpgradeAfterMess.text);
 
             view.refBT_Grade.UIBtn.button.onClick.Invoke();
 

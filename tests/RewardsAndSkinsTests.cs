@@ -262,6 +262,14 @@ namespace Game.Tests
             Random.InitState(16);
             Boot();
             new CMD_GUIDE_Close().Execute();   // chests float only once the guide is over
+            // With the boat at the sea's edge no chest floats beyond the radius it can reach.
+            var boatT = GameBoot.Find<BoatCtr>().transform;
+            var home = boatT.position;
+            boatT.position = new Vector3(100f, home.y, 100f);
+            GameBoot.Run(30f);
+            float r = GameBoot.Find<MainScene>().fishMoveEnv.radius;
+            Assert.All(Object.FindObjectsOfType<TreasureView>(), c => Assert.True(new Vector2(c.transform.position.x, c.transform.position.z).magnitude <= r));
+            boatT.position = home;
             var frTable = Table<FloatingRewardTable>();
             var buffs = GameBoot.Find<AdBuffManager>();
             TreasureView chest = null;

@@ -74,6 +74,7 @@ namespace Game.Tests
             Assert.Equal(WSState.UnLock_Upgrade, PD.WS_States.Get(1));
             var view = GameBoot.Find<UIWorkShop_V>();
             Assert.True(view.gameObject.activeSelf);
+            Assert.EndsWith("Lv1", view.refWSInfoUpgrade.nameAndLv.text);   // the product's name with its level
 
             int maxLevel = table.GetCurProductInfo(1).maxLevel;
             for (int i = 1; i < maxLevel; i++)
@@ -120,6 +121,7 @@ namespace Game.Tests
             HugeNum start = 100000, spent = 0;
             PD.goldCount.Set(start);
             var view = OpenView<UIFreighter_V>(Building_Type.FreighterStation);
+            Assert.Contains(table.GetNextWareHouse().ToString(), view.refInfo.text);   // the hold now → next
 
             int levels = table.GetCurInfo()._levels.Count;
             for (int i = 1; i < levels; i++)
@@ -149,6 +151,9 @@ namespace Game.Tests
             HugeNum start = 100000, spent = 0;
             PD.goldCount.Set(start);
             var view = OpenView<UIBoatWeapon_V>(Building_Type.BoatWeapon);
+            // Attack and hold now → next.
+            Assert.Contains(table.GetCurInfo().GetAtk(2).ToString(), view.refUIBoatWeaponInfo_1.AtkInfo.text);
+            Assert.Contains(table.GetCurInfo().GetWareHouse(2).ToString(), view.refUIBoatWeaponInfo_1.WareHouseInfo.text);
 
             int maxLevel = table.GetCurInfo().maxLevel;
             for (int i = 1; i < maxLevel; i++)
@@ -168,6 +173,9 @@ namespace Game.Tests
             var art = GameBoot.Find<BoatCtr>().boatArtTrans;
             Assert.Equal(1, art.childCount);
             Assert.StartsWith(table.GetInfoByID(2).Boat_3D.name, art.GetChild(0).name);
+
+            Click(view.refBT_Close);
+            Assert.False(view.gameObject.activeSelf);
         }
 
         // ------------------------------------------------------------------ rules

@@ -1,6 +1,7 @@
 // Stand-in for TextMeshPro (TMPro): TMP_Text and its UI/3D text components, TMP_Dropdown,
 // TMP_InputField and TMP_FontAsset. They keep the values the game sets and reads back; setting
-// TMP_Dropdown.value or TMP_InputField.text to a new value fires onValueChanged as in TextMeshPro. Prefab JSON sets m_text.
+// TMP_Dropdown.value or TMP_InputField.text to a new value fires onValueChanged as in TextMeshPro. Prefab JSON sets m_text
+// and the dropdown's m_Options ([{"m_Text": ..}]).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -28,14 +29,18 @@ namespace TMPro
     public class TMP_Dropdown : Selectable
     {
         public class DropdownEvent : UnityEvent<int> { }
+        [System.Serializable]
         public class OptionData
         {
+            [SerializeField] string m_Text;
+            public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public string text { get; set; }
+            public string text { get => m_Text; set => m_Text = value; }
         }
 
         public DropdownEvent onValueChanged { get; } = new DropdownEvent();
-        public List<OptionData> options { get; set; } = new List<OptionData>();
+        [SerializeField] List<OptionData> m_Options = new List<OptionData>();
+        public List<OptionData> options { get => m_Options; set => m_Options = value; }
         public void ClearOptions() { options.Clear(); m_Value = 0; }
         public void AddOptions(List<string> texts) { foreach (var t in texts) options.Add(new OptionData(t)); }
 
