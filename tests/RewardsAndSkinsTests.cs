@@ -148,6 +148,7 @@ namespace Game.Tests
             var house = GameBoot.Find<UIHouse_V>();
             int count = (int)house.refFishSlider.value;
             Assert.InRange(count, 1, room);
+            Assert.Equal(new[] { "Double exp", "Faster fish" }, new[] { house.refActive_1.text, house.refActive_2.text });
             var gold = PD.goldCount.value;
             var cost = table.GetBuyFishCost(count, out _);
             Click(house.refBT_Buy);
