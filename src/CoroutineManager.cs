@@ -53,7 +53,7 @@ public static class CoroutineManager
             }
 
             Coroutine coroutine = _behaviour.StartCoroutine(routine);
-            coroutines.Add(key, coroutine);
+            coroutines[key] = coroutine;
         }
     }
 
