@@ -12,6 +12,8 @@ internal class CoroutineMonoBehaviour : MonoBehaviour
 
     IEnumerator mCurrentWork;
 
+    private readonly Stack<IEnumerator> mParentWork = new Stack<IEnumerator>();
+
     public IEnumerator Do(IEnumerator ienumerator)
     {
         frameList.Add(ienumerator);
@@ -28,6 +30,7 @@ internal class CoroutineMonoBehaviour : MonoBehaviour
             if (index == 0)
             {
                 mCurrentWork = null;
+                mParentWork.Clear();
             }
 
             frameList.RemoveAt(index);
@@ -49,19 +52,29 @@ internal class CoroutineMonoBehaviour : MonoBehaviour
             mCurrentWork = frameList[0];
         }
 
-        // When the current enumerator ends, the queue head is removed, even if the current step
-        // was a nested enumerator it had yielded.
+        // When a nested enumerator ends, its parent resumes; when the queue head itself ends, it
+        // is removed.
         if (!mCurrentWork.MoveNext())
         {
-            mCurrentWork = null;
-            frameList.RemoveAt(0);
+            if (mParentWork.Count > 0)
+            {
+                mCurrentWork = mParentWork.Pop();
+            }
+            else
+            {
+                mCurrentWork = null;
+                frameList.RemoveAt(0);
+            }
         }
         else
         {
             // A yielded IEnumerator replaces the current step, so the nested routine runs in the
             // frames that follow instead of its parent.
             if (mCurrentWork.Current is IEnumerator enumerator)
+            {
+                mParentWork.Push(mCurrentWork);
                 mCurrentWork = enumerator;
+            }
         }
     }
 }
