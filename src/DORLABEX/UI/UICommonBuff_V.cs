@@ -59,8 +59,7 @@ namespace DORLABEX.UI
                 case CDTimerType.AD_Freighter:
                     refGet.videoName = "加速_运输船运行加速";
                     break;
-                // These types get no video name; FR types are accepted here but rejected in
-                // RefreshUI.
+                // These types get no video name.
                 case CDTimerType.NONE:
                 case CDTimerType.AD_EXP:
                 case CDTimerType.AD_FISH_CD:
@@ -131,8 +130,7 @@ namespace DORLABEX.UI
             refFreighter.SetActive(_cdTimerType == CDTimerType.AD_Freighter );
             
             string des = "";
-            // FR_ATK, FR_RANGE and FR_MoveSPEED are not listed and throw here, although
-            // ViewWillOpen accepts them.
+            // Types not listed here throw, matching ViewWillOpen.
             switch (_cdTimerType)
             {
                 case CDTimerType.AD_FC:
@@ -153,6 +151,9 @@ namespace DORLABEX.UI
                 case CDTimerType.NONE:
                 case CDTimerType.AD_EXP:
                 case CDTimerType.AD_FISH_CD:
+                case CDTimerType.FR_ATK:
+                case CDTimerType.FR_RANGE:
+                case CDTimerType.FR_MoveSPEED:
                     // These types keep an empty title key and the default gem amount.
                     break;
                 default:
