@@ -107,6 +107,7 @@ namespace DORLABEX.UI
         {
             // Closing without the ad still pays the base amount.
             GetReward(_offlineGoldCount);
+            Close();
         }
 
         /// <summary>
