@@ -85,7 +85,7 @@ namespace DORLABEX.Util
 
             var ret = cur / curMax;
             if (ret.TryGetFloat(out var f))
-                return f;
+                return Mathf.Clamp01(f);
 
             if (cur.IsZero() || cur.IsNegative() || curMax > cur)
                 return 0;
