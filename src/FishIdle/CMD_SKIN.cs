@@ -59,11 +59,11 @@ namespace FishIdle
 
         public void Execute()
         {
-            // The id is clamped, but the state is written to the singleton's player data, not to
-            // the playerData given in the constructor.
+            // The id is clamped, and the state is written to the playerData given in the
+            // constructor.
             int tableLen = mgrSo.GetTable<SkinTable>().GetInfoLen();
             boatId = UnityEngine.Mathf.Clamp(boatId, 1, tableLen);
-            MBSingleton<DataManager>.Instance.playerData.SkinStates.Set(boatId, state);
+            playerData.SkinStates.Set(boatId, state);
         }
     }
 
