@@ -14,8 +14,8 @@ namespace FishIdle
         {
             // Every state is registered before the first ChangeState, and the machine starts in
             // Birth.
-            _machine=new FSMStateMachine<FRState>()
-                .RegisterState(new FR_1_Birth(this))
+            _machine=new FSMStateMachine<FRState>();
+            _machine.RegisterState(new FR_1_Birth(this))
                 .RegisterState(new FR_2_Alive(this))
                 .RegisterState(new FR_3_Sleep(this))
                 .ChangeState(FRState.Birth);
