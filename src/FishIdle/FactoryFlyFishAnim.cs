@@ -92,7 +92,7 @@ namespace FishIdle
 
         /// <summary>
         /// The endTrans parameter hides the field of the same name. The final hop and its null
-        /// check use the parameter, while endTarget keeps the last non-null value.
+        /// check use the parameter, falling back to endTarget, which keeps the last non-null value.
         /// </summary>
         public void Fly(Transform endTrans, int count, Vector3 offset, float timeScle)
         {
@@ -114,9 +114,9 @@ namespace FishIdle
                     fish.DOMove(endTarget.position + offset, dur).SetEase(Ease.OutSine).OnComplete(() =>
                     {
                         // After reaching the target plus offset, each fish makes a 0.2-second hop
-                        // to endTrans and is then returned to the pool. A null endTrans will throw
-                        // at this point.
-                        fish.DOMove(endTrans.position, .2f).SetEase(Ease.InFlash).SetAutoKill().OnComplete(() =>
+                        // to endTrans and is then returned to the pool. A null endTrans falls back
+                        // to endTarget.
+                        fish.DOMove((endTrans != null ? endTrans : endTarget).position, .2f).SetEase(Ease.InFlash).SetAutoKill().OnComplete(() =>
                         {
                             fishPool.Reclaim(fish.transform);
                         }).timeScale = timeScle;
