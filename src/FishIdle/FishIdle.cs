@@ -373,7 +373,7 @@ namespace FishIdle
                 fishSav.id = i;
                 fishSav.cd = 0;
                 fishSav.level = 1;
-                fishSav.ready = false;
+                fishSav.ready = true;
                 fishSav.h = 0;
                 var free = fishSav.free = IsFreeFish();
                 var fishFlock = GetFishFlock(free);
