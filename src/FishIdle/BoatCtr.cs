@@ -141,12 +141,12 @@ namespace FishIdle
 					_rigidbody.velocity = transform.forward * currentLp;
 				}
 
-				var pos = _trfBoat.position;
+				var pos = _trfBoat.position - this.fishMoveEnv.transform.position;
 				// Beyond the circular boundary the boat is pulled back onto the circle of
-				// fishMoveEnv.radius around the world origin.
+				// fishMoveEnv.radius around the fishing ground's centre.
 				if (pos.sqrMagnitude > this.fishMoveEnv.sqrRadius)
 				{
-					var normPos = pos.normalized * this.fishMoveEnv.radius;
+					var normPos = this.fishMoveEnv.transform.position + pos.normalized * this.fishMoveEnv.radius;
 					_rigidbody.MovePosition(normPos);
 				}
 			}

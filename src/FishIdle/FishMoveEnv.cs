@@ -173,11 +173,11 @@ namespace FishIdle
             var prefab = Resources.Load<GameObject>("FishMoveEnv/InvisibleSphereCollider");
             for (int i = 0; i < count; ++i)
             {
-                // The positions are absolute world positions around the origin, not around this
-                // transform, so the ring lines up only when the ground sits at the world origin.
-                Vector3 pos = Vector3.zero;
-                pos.x = r * Mathf.Cos(angle * i);
-                pos.z = r * Mathf.Sin(angle * i);
+                // The positions are world positions around this transform, so the ring follows
+                // the ground wherever it sits.
+                Vector3 pos = transform.position;
+                pos.x += r * Mathf.Cos(angle * i);
+                pos.z += r * Mathf.Sin(angle * i);
                 var Go = GameObject.Instantiate(prefab);
                 Go.transform.position = pos;
                 Go.transform.localScale = Vector3.one * 20;

@@ -295,8 +295,8 @@ namespace FishIdle.Game
         public bool Collision(Vector3 pos)
         {
             // Outside the pond circle counts as a hit; the test uses full 3D distance from the
-            // origin.
-            if (pos.sqrMagnitude >= gameLoop.fishMoveEnv.sqrRadius)
+            // ground's centre.
+            if ((pos - gameLoop.fishMoveEnv.transform.position).sqrMagnitude >= gameLoop.fishMoveEnv.sqrRadius)
             {
                 return true;
             }
@@ -344,7 +344,7 @@ namespace FishIdle.Game
 
         public bool DetectCollision(Vector3 position, int newGridCol, int newGridRow, int newGridIndex)
         {
-            if (position.sqrMagnitude >= gameLoop.fishMoveEnv.sqrRadius)
+            if ((position - gameLoop.fishMoveEnv.transform.position).sqrMagnitude >= gameLoop.fishMoveEnv.sqrRadius)
             {
                 return true;
             }

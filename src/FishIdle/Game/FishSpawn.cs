@@ -241,7 +241,7 @@ namespace FishIdle.Game
         public bool ValidateSpawnPosition(Vector3 position)
         {
             FishMoveEnv env = _gameLoop.fishMoveEnv;
-            if (position.sqrMagnitude >= env.sqrRadius)
+            if ((position - env.transform.position).sqrMagnitude >= env.sqrRadius)
             {
                 return false;
             }
