@@ -157,9 +157,9 @@ namespace FishIdle
         {
             int exp = DataManager.Instance.playerData.CurrentExp.value;
             int level = DataManager.Instance.playerData.fishPondLevel.value;
-            // The level is not clamped here, unlike GetCurInfo, so a saved level past the table
-            // gives no row.
-            FishPondInfo info = GetInfoByLv(level);
+            // The level is clamped here, as in GetCurInfo, so a saved level past the table
+            // uses the last row.
+            FishPondInfo info = GetInfoByLv(Mathf.Min(level, MaxLv()));
             if (Random.value <= exp * 1f / info.upgradeExp)
             {
                 return info.highFishId;
