@@ -211,9 +211,8 @@ namespace FishIdle
         public FreighterInfo_Level GetCurInfo_level()
         {
             FreighterInfo_Stage curInfo = GetCurInfo();
-            // Level is 1-based. Level 0 passes this check and would index -1, while a level above
-            // Count shows a dialog and returns null.
-            if (curInfo._levels.Count >= Level)
+            // Level is 1-based. Level 0 or a level above Count shows a dialog and returns null.
+            if (Level >= 1 && curInfo._levels.Count >= Level)
             {
                 return curInfo._levels[Level - 1];
             }
