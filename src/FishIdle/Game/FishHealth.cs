@@ -43,7 +43,7 @@ namespace FishIdle.Game
             }
 
             // When the ratio can't be turned into a float it becomes 0.
-            if (!(hp / maxHp).TryGetFloat(out hpRatio))
+            if (!(this.hp / this.maxHp).TryGetFloat(out hpRatio))
             {
                 hpRatio = 0f;
             }
