@@ -64,6 +64,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFishKilledWhileItHasNoViewIsStillRemovedFromTheSea()
+        {
+            Random.InitState(11);
+            Boot();
+            var entity = LiveFish().First(f => f.entity.fishInfo.blood <= Briva.CalATK()).entity;
+            Hit(entity.view);
+            entity.RemoveGamePlayView();   // as when its knockback takes it out of the safe area
+            GameBoot.Run(DeathToBoat);
+            Assert.True(entity.destroyed);
+            Assert.DoesNotContain(entity, GameLoop.Instance.gameObjects);
+        }
+
+        [Fact]
         public void TheSeaFillsToThePopulationCapWithThePondsFish()
         {
             Random.InitState(12);

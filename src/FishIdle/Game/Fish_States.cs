@@ -148,8 +148,8 @@ namespace FishIdle.Game
 
         public override void Update(FishEntity target)
         {
-            // Without an initialized view this check never passes, and the fish stays in Death.
-            if (target.viewInited && target.view.deathAnimationComplete)
+            // Without an initialized view there is no animation to wait for, so the fish goes on to Destroy.
+            if (!target.viewInited || target.view.deathAnimationComplete)
             {
                 target.stateMachine.ChangeState(target, FishStateID.Destroy);
             }
