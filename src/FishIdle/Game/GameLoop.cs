@@ -772,6 +772,8 @@ namespace FishIdle.Game
         void OnDestroy()
         {
             _treasureSpawn?.Destory();
+            ViewScriptBase.onViewOpened.Remove(OnUIViewOpen);
+            ViewScriptBase.onViewClosed.Remove(OnUIViewClose);
             if (_instance != null && _instance == this)
                 _instance = null;
         }
