@@ -61,11 +61,13 @@ namespace FishIdle.Game
             if (GetStateById(newStateID, out var newState))
             {
                 TState prevState = currState;
+                bool   hadState  = hasState;
                 // currState is cleared before Exit, so any state change requested from inside Exit
                 // sees no current state.
                 currState = default;
+                hasState  = false;
 
-                if (hasState)
+                if (hadState)
                 {
                     prevState.Exit(target);
                 }
