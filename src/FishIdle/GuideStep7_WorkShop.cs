@@ -167,9 +167,9 @@ namespace FishIdle
 			var table = this.GetCSVTable<WorkShopTable>();
 			// Repeats the unlock and cost check each second while another step keeps the guide
 			// busy.
-			while (guideManager.CheckGuiding())
+			while (playerData.GD_Step.Get(Step) == GD_State.Wait)
 			{
-				if (!table.CheckUnlock(1))
+				if (!guideManager.CheckGuiding() && !table.CheckUnlock(1))
 				{
 					HugeNum cost = MBSingleton<DataManager>.Instance.GetTable<WorkShopTable>().GetUnlockCost(1);
 					if (playerData.goldCount.value >= cost)
