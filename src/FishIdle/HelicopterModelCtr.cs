@@ -249,6 +249,7 @@ namespace FishIdle
                 }
 
                 AnimWheel_Start();
+                HelicopterMove_Finish();
                 ClearLandingAnim();
                 ClearTakeoffAnim();
 
@@ -335,7 +336,7 @@ namespace FishIdle
                 {
                     landingSequence = DOTween.Sequence();
                     // Turns toward the wait point's forward direction before the vertical descent.
-                    landingSequence.Append(helicopter.DORotate(waitPoint.forward, landingRotateTime, RotateMode.Fast).SetEase(Ease.InOutQuad));
+                    landingSequence.Append(helicopter.DORotate(waitPoint.eulerAngles, landingRotateTime, RotateMode.Fast).SetEase(Ease.InOutQuad));
                     landingSequence.Append(helicopter.DOMove(waitPoint.position, landingTime, false).SetEase(Ease.InOutQuad));
                     landingSequence.AppendCallback(() =>
                     {
