@@ -38,6 +38,12 @@ namespace FishIdle
         public I2Label SetKey(string key)
         {
             I2_key = key;
+            if (delayCall != null)
+            {
+                delayCall.Kill();
+                delayCall = null;
+            }
+
             OnLanguageChanged();
             return this;
         }
