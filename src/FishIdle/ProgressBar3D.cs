@@ -29,7 +29,7 @@ namespace FishIdle
         public void RefreshBarByHugeNum()
         {
             // If the ratio does not fit a float the bar keeps its previous look.
-            if ((value / (maxValue-minValue)).TryGetFloat(out floatValue))
+            if (((value - minValue) / (maxValue-minValue)).TryGetFloat(out floatValue))
             {
                 RefreshActive();
             }
