@@ -30,14 +30,28 @@ public class SaveScript_Enum
     public void Flush() { _api.Flush(); }
     /// <summary>
     /// This is passed straight to the adapter. The memory caches and loaded flags of this class are
-    /// left as they are.
+    /// then reset, so the next reads go back to the adapter.
     /// </summary>
-    public void Clear() { _api.Clear(); }
+    public void Clear() { _api.Clear(); ResetMem(); }
     /// <summary>
     /// This is passed straight to the adapter. The memory caches and loaded flags of this class are
-    /// left as they are.
+    /// then reset, so the next reads go back to the adapter.
     /// </summary>
-    public void Delete() { _api.DeleteFile(); }
+    public void Delete() { _api.DeleteFile(); ResetMem(); }
+    private void ResetMem()
+    {
+        _mem_ADBUFF_Timer = null; _mem_GD_Step = null; _mem_SkinStates = null; _mem_WS_FishMat = null;
+        _mem_WS_Levles = null; _mem_WS_Product = null; _mem_WS_Stages = null; _mem_WS_States = null;
+        _loaded_AppVerLog = false; _mem_AppVerLog = null; _loaded_Boat_Fish = false; _loaded_Boat_FishDic = false; _mem_Boat_FishDic = null;
+        _loaded_BoatStates = false; _mem_BoatStates = null; _loaded_BoatWeaponID = false; _loaded_BoatWeaponLevel = false;
+        _loaded_CurrentExp = false; _loaded_CurSkinID = false; _loaded_DL_GraphQuality = false; _loaded_FactoryLevel = false;
+        _loaded_FC_Bot_FishMaterial = false; _loaded_FC_Fish = false; _loaded_FC_FishMaterial = false; _loaded_FishCdData = false; _mem_FishCdData = null;
+        _loaded_FishPondLevel = false; _loaded_FishRespawnLeaveTime = false; _loaded_FishRespawnWait = false; _loaded_FishSpawnables = false;
+        _loaded_FlockData = false; _mem_FlockData = null; _loaded_FreighterID = false; _loaded_FreighterLevel = false;
+        _loaded_GD_Open = false; _loaded_GD_Over = false; _loaded_GemCount = false; _loaded_GoldCount = false;
+        _loaded_LogoutTime = false; _mem_LogoutTime = null; _loaded_OfflineTotalTime = false; _loaded_RodCount = false; _loaded_RunningTime = false;
+        _loaded_StructData = false; _loaded_Switch_Music = false; _loaded_Switch_Vibrator = false; _loaded_TempPos = false; _loaded_UAVUnlock = false;
+    }
 
     // ------------------------------------------------------------------
     // ADBUFF_Timer — 按 CDTimerType 后缀, 字典
