@@ -51,15 +51,14 @@ namespace FishIdle
                 DisplayDialog("请检查",$"infoLen{infoLen} assetLen{assetLen}","好的，去检查");
             }
             // Extra rows or extra assets are dropped, so infos shrinks to the shorter length.
-            int count = Mathf.Min(infoLen, assetLen);
+            int count = Mathf.Min(infoLen, Mathf.Min(assetLen, sprites.Length));
             SkinInfo[] newInfos = new SkinInfo[count];
             for (int i = 0; i < count; i++)
             {
                 
                 var info = GetInfoByIndex(i);
                 info.skin_path = path;
-                // The loop bound uses the prefab count only, so a folder with fewer sprites than
-                // prefabs throws IndexOutOfRange here.
+                // The loop bound also covers the sprite count, so every index here has a sprite.
                 info.Skin = sprites[i];
                 newInfos[i] = info;
                 
