@@ -108,11 +108,22 @@ namespace FishIdle
             var now = DateTime.Now;
             var ms = now.Millisecond;
             yield return new WaitForSeconds(ms / 1000f);
+            if (this == null)
+            {
+                yield break;
+            }
+
             span = span.Subtract(oneSpan);
             SetText(span.ToString(Getformat()));
             while (true)
             {
                 yield return oneWait;
+                if (this == null)
+                {
+                    cd = null;
+                    yield break;
+                }
+
                 span = span.Subtract(oneSpan);
                 // At or below zero the text is pinned to a zero span and the countdown ends.
                 if (span.TotalSeconds <= 0)
