@@ -250,6 +250,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFactoryAdBuffSpeedsUpTheDroneAlsoWhenItStartsWhileTheDroneWaits()
+        {
+            var pd = Boot();
+            pd.WS_States.Set(1, WSState.UnLock_Upgrade);
+            GameBoot.Run(2f);   // the drone waits at its start for material
+            GameBoot.Find<AdBuffManager>().AddBuff(CDTimerType.AD_FC, 60f);
+            pd.FC_FishMaterial.Set(new HugeNum(10));
+            GameBoot.Run(3f);   // without the buff the load and flight take over 4 s
+            Assert.Equal("10", Str(pd.WS_FishMat.Get(1) + pd.WS_Product.Get(1)));
+        }
+
+        [Fact]
         public void TheDroneDeliversOnlyToUnlockedWorkshops()
         {
             var pd = Boot();

@@ -295,11 +295,12 @@ namespace FishIdle
         {
             if (CDTimerType.AD_FC == arg1)
             {
+                timeScle = arg2 > 0 ? 2 : 1;
                 if (null != _movement)
                 {
-                    // Only a tween in flight gets the new scale; when idle, timeScle keeps its
-                    // previous value until the next flight.
-                    timeScle = _movement.timeScale = arg2 > 0 ? 2 : 1;
+                    // A tween in flight gets the new scale at once; later flights and loading
+                    // read timeScle.
+                    _movement.timeScale = timeScle;
                 }
             }
         }
