@@ -35,7 +35,11 @@ namespace FishIdle
         }
         private void Refresh()
         {
-            sizeFitters?.ForEach(s => s.SetLayoutHorizontal());
+            sizeFitters?.ForEach(s =>
+            {
+                s.SetLayoutHorizontal();
+                s.SetLayoutVertical();
+            });
             _layoutGroups?.ForEach(l =>
             {
                 l.SetLayoutHorizontal();
