@@ -173,8 +173,8 @@ namespace FishIdle
             bar.fillAmount = 0f;
             arrowContainer_Green.gameObject.SetActive(false);
             arrowContainer_Buff.gameObject.SetActive(false);
-            // Matches the SetId(TAG) in PlayArrowAnim. Delayed calls already queued are not tagged
-            // and can still start a sequence after this Kill.
+            // Matches the SetId(TAG) in PlayArrowAnim. Delayed calls already queued are tagged
+            // too, so they are cancelled by this Kill.
             DOTween.Kill(TAG);
         }
 
@@ -221,7 +221,7 @@ namespace FishIdle
                             .SetLoops(-1)
                             .PlayForward()
                             .SetId(TAG);
-                    });
+                    }).SetId(TAG);
                 }
             }
         }
