@@ -324,7 +324,7 @@ namespace FishIdle
         private bool HungeNumDetail = false;
         /// <summary>
         /// Inspector helper that shows a HugeNum and, when toggled, edits its exponent and
-        /// significand as raw text; int.Parse and long.Parse throw on text that is not a number.
+        /// significand as raw text; text that is not a number is ignored and the value kept.
         /// </summary>
         private HugeNum DrawHugeNum(HugeNum value)
         {
@@ -340,12 +340,12 @@ namespace FishIdle
                 GUILayout.BeginHorizontal();
                 GUILayout.Label("e:", GUILayout.Width(10));
                 string textValue = GUILayout.TextField(value.exponent.ToString());
-                value.exponent = int.Parse(textValue);
+                if (int.TryParse(textValue, out int exponent)) value.exponent = exponent;
                 GUILayout.EndHorizontal();
                 GUILayout.BeginHorizontal();
                 GUILayout.Label("s:", GUILayout.Width(10));
                 string textValue2 = GUILayout.TextField(value.significand.ToString());
-                value.significand = long.Parse(textValue2);
+                if (long.TryParse(textValue2, out long significand)) value.significand = significand;
                 GUILayout.EndHorizontal();
             }
             return value;

@@ -154,12 +154,12 @@ namespace FishIdle
                 GUILayout.BeginHorizontal();
                 GUILayout.Label("e:", GUILayout.Width(10));
                 string textValue = GUILayout.TextField(value.exponent.ToString());
-                value.exponent = int.Parse(textValue);
+                if (int.TryParse(textValue, out int exponent)) value.exponent = exponent;
                 GUILayout.EndHorizontal();
                 GUILayout.BeginHorizontal();
                 GUILayout.Label("s:", GUILayout.Width(10));
                 string textValue2 = GUILayout.TextField(value.significand.ToString());
-                value.significand = long.Parse(textValue2);
+                if (long.TryParse(textValue2, out long significand)) value.significand = significand;
                 GUILayout.EndHorizontal();
             }
             return value;

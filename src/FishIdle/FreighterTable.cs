@@ -284,7 +284,7 @@ namespace FishIdle
         private bool HungeNumDetail;
         /// <summary>
         /// Editor drawer that shows a HugeNum and, once toggled, lets the exponent and significand
-        /// be edited directly. Non-numeric input throws FormatException from Parse.
+        /// be edited directly. Non-numeric input is ignored and the value kept.
         /// </summary>
         private HugeNum DrawHugeNum(HugeNum value)
         {
@@ -305,14 +305,14 @@ namespace FishIdle
                     GUILayout.Label("e:",GUILayout.Width(10));
                     var text = GUILayout.TextField(value.exponent.ToString());
               
-                    value.exponent = int.Parse(text);
+                    if (int.TryParse(text, out int exponent)) value.exponent = exponent;
                 }
                 GUILayout.EndHorizontal();
                 GUILayout.BeginHorizontal();
                 {
                     GUILayout.Label("s:",GUILayout.Width(10));
                     var text = GUILayout.TextField(value.significand.ToString());
-                    value.significand =  long.Parse(text);
+                    if (long.TryParse(text, out long significand)) value.significand = significand;
                 }
                 GUILayout.EndHorizontal();
             }

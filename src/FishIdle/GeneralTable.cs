@@ -117,8 +117,8 @@ namespace FishIdle
         private bool HungeNumDetail;
         
         /// <summary>
-        /// Editor toggle and direct-entry drawer for HugeNum fields. Non-numeric text throws
-        /// FormatException.
+        /// Editor toggle and direct-entry drawer for HugeNum fields. Non-numeric text is
+        /// ignored.
         /// </summary>
         private HugeNum DrawHugeNum(HugeNum value)
         {
@@ -139,14 +139,14 @@ namespace FishIdle
                     GUILayout.Label("e:",GUILayout.Width(10));
                     var text = GUILayout.TextField(value.exponent.ToString());
               
-                    value.exponent = int.Parse(text);
+                    if (int.TryParse(text, out int exponent)) value.exponent = exponent;
                 }
                 GUILayout.EndHorizontal();
                 GUILayout.BeginHorizontal();
                 {
                     GUILayout.Label("s:",GUILayout.Width(10));
                     var text = GUILayout.TextField(value.significand.ToString());
-                    value.significand =  long.Parse(text);
+                    if (long.TryParse(text, out long significand)) value.significand = significand;
                 }
                 GUILayout.EndHorizontal();
             }

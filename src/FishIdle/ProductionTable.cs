@@ -101,14 +101,14 @@ namespace FishIdle
                     GUILayout.Label("e:",GUILayout.Width(10));
                     var text = GUILayout.TextField(value.exponent.ToString());
               
-                    value.exponent = int.Parse(text);
+                    if (int.TryParse(text, out int exponent)) value.exponent = exponent;
                 }
                 GUILayout.EndHorizontal();
                 GUILayout.BeginHorizontal();
                 {
                     GUILayout.Label("s:",GUILayout.Width(10));
                     var text = GUILayout.TextField(value.significand.ToString());
-                    value.significand =  long.Parse(text);
+                    if (long.TryParse(text, out long significand)) value.significand = significand;
                 }
                 GUILayout.EndHorizontal();
             }

@@ -17,7 +17,7 @@ namespace FishIdle {
 
         /// <summary>
         /// IMGUI drawer for a HugeNum: the S button toggles a raw editor for exponent and
-        /// significand. Parse throws on non-numeric input, so a bad keystroke aborts the draw.
+        /// significand. Non-numeric input is ignored and the previous value is kept.
         /// </summary>
         HugeNum DrawHugeNum(HugeNum value)
         {
@@ -33,12 +33,14 @@ namespace FishIdle {
                 GUILayout.BeginHorizontal();
                 GUILayout.Label("e:", GUILayout.Width(10));
                 string str = GUILayout.TextField(value.exponent.ToString());
-                value.exponent = int.Parse(str);
+                if (int.TryParse(str, out int exponent))
+                    value.exponent = exponent;
                 GUILayout.EndHorizontal();
                 GUILayout.BeginHorizontal();
                 GUILayout.Label("s:", GUILayout.Width(10));
                 string str2 = GUILayout.TextField(value.significand.ToString());
-                value.significand = long.Parse(str2);
+                if (long.TryParse(str2, out long significand))
+                    value.significand = significand;
                 GUILayout.EndHorizontal();
             }
             // HugeNum edits are returned rather than written back, so the caller must assign the
