@@ -77,7 +77,7 @@ namespace FishIdle
             });
             // When the counts differ, choosing "stop" leaves productInfos as it was. "Continue"
             // fills only the first min(count) workshops.
-            if(dic.Count != GetInfoLen() && !TableBase<WorkShopInfo>.DisplayDialog("工坊配置表",$"产品工坊数量数 {dic.Count}\n" +
+            if(dic.Count != GetInfoLen() && TableBase<WorkShopInfo>.DisplayDialog("工坊配置表",$"产品工坊数量数 {dic.Count}\n" +
                                                                               $" 工坊数量 {GetInfoLen()}","停止刷新，去检查WorkShopTable","继续刷新"))
             {
                 return;
