@@ -23,7 +23,7 @@ public class Player : MonoBehaviour
         float moveZ = Input.GetAxis("Vertical");  // 获取前后移动的输入
         // Only forward and back input is used; movement is in local space and converted in
         // FixedUpdate.
-        moveAmount = new Vector3(0, 0, moveZ) * moveSpeed * Time.deltaTime; // 应用自定义减速系数
+        moveAmount = new Vector3(0, 0, moveZ) * moveSpeed; // 应用自定义减速系数
 
         float rotate = Input.GetAxis("Horizontal");  // 获取旋转输入，此时仍旧为AD键位
         transform.Rotate(0, rotate * rotateSpeed * Time.deltaTime, 0);  // 绕Y轴自转
@@ -31,9 +31,9 @@ public class Player : MonoBehaviour
 
     void FixedUpdate()
     {
-        // MovePosition uses the amount computed in the last Update, so several physics steps in
-        // one frame repeat it.
-        rb.MovePosition(rb.position + transform.TransformDirection(moveAmount));  // 应用移动，记得transform方法
+        // MovePosition scales the velocity computed in the last Update by the physics step
+        // length.
+        rb.MovePosition(rb.position + transform.TransformDirection(moveAmount * Time.fixedDeltaTime));  // 应用移动，记得transform方法
 
         // 应用重力
 
