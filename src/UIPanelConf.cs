@@ -78,7 +78,7 @@ public class UIPanelConf : ScriptableObject
     /// <param name="panelKey">UIPanel预设名</param>
     public void ClosePanel(string panelKey)
     {
-        for (int i = 0; i < ActivePanel.Count; i++)
+        for (int i = ActivePanel.Count - 1; i >= 0; i--)
         {
             if (ActivePanel[i].name == panelKey)
             {
