@@ -157,9 +157,9 @@ namespace FishIdle
         {
             int exp = DataManager.Instance.playerData.CurrentExp.value;
             int level = DataManager.Instance.playerData.fishPondLevel.value;
-            // The level is not clamped here, unlike GetCurInfo, so a saved level past the table
-            // gives no row.
-            FishPondInfo info = GetInfoByLv(level);
+            // The level is clamped here, as in GetCurInfo, so a saved level past the table
+            // uses the last row.
+            FishPondInfo info = GetInfoByLv(Mathf.Min(level, MaxLv()));
             if (Random.value <= exp * 1f / info.upgradeExp)
             {
                 return info.highFishId;
@@ -205,12 +205,12 @@ namespace FishIdle
                 GUILayout.BeginHorizontal();
                 GUILayout.Label("e:", GUILayout.Width(10));
                 string textValue = GUILayout.TextField(value.exponent.ToString());
-                value.exponent = int.Parse(textValue);
+                if (int.TryParse(textValue, out int exponent)) value.exponent = exponent;
                 GUILayout.EndHorizontal();
                 GUILayout.BeginHorizontal();
                 GUILayout.Label("s:", GUILayout.Width(10));
                 string textValue2 = GUILayout.TextField(value.significand.ToString());
-                value.significand = long.Parse(textValue2);
+                if (long.TryParse(textValue2, out long significand)) value.significand = significand;
                 GUILayout.EndHorizontal();
             }
             return value;
