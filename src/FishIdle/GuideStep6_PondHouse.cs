@@ -177,7 +177,7 @@ namespace FishIdle
 
 			GameObject g = guideManager.EnableGuideTarget(Step, "aim");
 			
-			guideManager.SetLine(((Behaviour)playerCtr).transform, g.transform);
+			guideManager.SetLine(playerCtr.transform, g.transform);
 			
 			guideManager.SetGuideTipStr(GuideTip_Key, GuideTipInfo);
 			
