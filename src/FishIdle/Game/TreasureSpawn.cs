@@ -163,18 +163,18 @@ namespace FishIdle.Game
         private bool TryGetSpawnPosition(out Vector3 pos)
         {
             pos = _gameLoop.trfBoat.position;
-            float num = Random.Range(0f, 259f);
-            float num2 = Random.Range(20f, 30f);
-            pos.x += num2 * Mathf.Cos(num);
-            pos.z += num2 * Mathf.Sin(num);
+            float angle = Random.Range(0f, 259f);
+            float distance = Random.Range(20f, 30f);
+            pos.x += distance * Mathf.Cos(angle);
+            pos.z += distance * Mathf.Sin(angle);
             FishMoveEnv fishMoveEnv = _gameLoop.fishMoveEnv;
             int x, z;
             fishMoveEnv.GetGridCoord(pos, out x ,out z);
 
             if (x >= 0 && x < fishMoveEnv.gridCols && z >= 0 && z < fishMoveEnv.gridRows && !fishMoveEnv.IsGridBlocked(x, z))
             {
-                int num3 = z * _gameLoop.fishMoveEnv.gridCols + x;
-                if (_gameLoop.mapCells[num3].memberCount <= 0)
+                int cellIndex = z * _gameLoop.fishMoveEnv.gridCols + x;
+                if (_gameLoop.mapCells[cellIndex].memberCount <= 0)
                 {
                     //檢查寶箱生成點周圍4格內是否有障礙物
                     int range = 4;
