@@ -1,4 +1,4 @@
-// Builds the game's scenes in code, as the engine loads them from its build list (see ../shared/jobs.md, "Boot").
+// Builds the game's scenes in code, as the engine loads them from its build list.
 using System;
 using System.Collections.Generic;
 using DORLABEX.UI;

@@ -54,7 +54,7 @@ namespace Game.Tests
 
         static void Background() { EngineHost.Broadcast("OnApplicationFocus", false); EngineHost.Broadcast("OnApplicationPause", true); }
 
-        // ------------------------------------------------------------------ 23. cheat panel
+        // ------------------------------------------------------------------ cheat panel
 
         [Fact]
         public void CheatButtonsAndPasswordOpenTheConsoleWhoseGoldCommandPays()
@@ -160,7 +160,7 @@ namespace Game.Tests
             Assert.Equal(gems + 1, pd.Gem.value);
         }
 
-        // ------------------------------------------------------------------ 24. save and reload
+        // ------------------------------------------------------------------ save and reload
 
         [Fact]
         public void WhatIsSavedOnPauseIsReadBackByTheNextBoot()
@@ -218,7 +218,7 @@ namespace Game.Tests
             Assert.False(File.Exists(Path.Combine(path, "game.sav")));   // nothing written before the first pause or quit
         }
 
-        // ------------------------------------------------------------------ 25. localisation
+        // ------------------------------------------------------------------ localisation
 
         [Fact]
         public void ALanguageChangeReTranslatesLabelsAndFormattedTexts()
@@ -258,7 +258,7 @@ namespace Game.Tests
             }
         }
 
-        // ------------------------------------------------------------------ 26. analytics
+        // ------------------------------------------------------------------ analytics
 
         static JObject LastEvent(string name) => JObject.Parse(MelravanSdkClient.Events.Last(e => e.name == name).payload);
 
@@ -286,7 +286,7 @@ namespace Game.Tests
             Assert.Equal((int)Time.unscaledTime, (int)LastEvent("melravan_game_logout")["onlinetime"]);
         }
 
-        // ------------------------------------------------------------------ 27. main HUD
+        // ------------------------------------------------------------------ main HUD
 
         [Fact]
         public void TheHudShowsPlayerDataAndFollowsItsChanges()
@@ -325,7 +325,7 @@ namespace Game.Tests
             Assert.Equal("0%", hud.refSpeedNum.text);
         }
 
-        // ------------------------------------------------------------------ 30. launcher
+        // ------------------------------------------------------------------ launcher
 
         [Fact]
         public void TheLauncherLoadsTheMainSceneOnceTheSdkIsReady()
@@ -347,7 +347,7 @@ namespace Game.Tests
             finally { MelravanSdkClient.Initialized = true; }
         }
 
-        // ------------------------------------------------------------------ 31. app lifecycle
+        // ------------------------------------------------------------------ app lifecycle
 
         [Fact]
         public void GoingToBackgroundAndBackIsHandledOncePerSwitchAndWritesTheSave()

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 1, 2, 3 and 28: the boat's weapon catches fish, the sea refills, the player goes ashore and
+    /// <summary>The boat's weapon catches fish, the sea refills, the player goes ashore and
     /// boards again, a full boat puts the weapon away.</summary>
     public class BoatAndFishTests
     {

@@ -45,7 +45,7 @@ namespace Game.Tests
 
         static Collider PlayerBody => GameBoot.Find<PlayerCtr>().GetComponent<Collider>();
 
-        // ------------------------------------------------------------ 18. offline reward
+        // ------------------------------------------------------------ offline reward
 
         [Fact]
         public void OfflineRewardPaysTheFactorysEarningsForTheTimeAway()
@@ -83,7 +83,7 @@ namespace Game.Tests
             Assert.False(IsOpen<UIOffline_V>());
         }
 
-        // ------------------------------------------------------------ 19. guide
+        // ------------------------------------------------------------ guide
 
         [Fact]
         public void GuideStepOneEndsAtTheFirstTouchAndStepTwoWaits()
@@ -158,7 +158,7 @@ namespace Game.Tests
             Assert.All(Enum.GetValues<GD_Step>().Where(s => s != GD_Step.S1_Input), s => Assert.Equal(GD_State.NotStep, Step(s)));
         }
 
-        // ------------------------------------------------------------ 20. building zones
+        // ------------------------------------------------------------ building zones
 
         [Theory]
         [InlineData(Building_Type.PondCtrRoom, typeof(UIHouse_V))]
@@ -209,7 +209,7 @@ namespace Game.Tests
             Assert.True(IsOpen<UIHouse_V>());
         }
 
-        // ------------------------------------------------------------ 21. settings
+        // ------------------------------------------------------------ settings
 
         static UISet_V OpenSettings()
         {
@@ -277,7 +277,7 @@ namespace Game.Tests
             }
         }
 
-        // ------------------------------------------------------------ 22. audio
+        // ------------------------------------------------------------ audio
 
         [Fact]
         public void AudioPlaysTheBgmAndSoundsThroughItsPool()
@@ -313,7 +313,7 @@ namespace Game.Tests
             Assert.Equal(-80f, Volume());
         }
 
-        // ------------------------------------------------------------ 29. loading overlay
+        // ------------------------------------------------------------ loading overlay
 
         [Fact]
         public void LoadingOverlayShowsAndClosesAfterPointEightSeconds()

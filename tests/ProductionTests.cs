@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 4-8: unloading the catch, factory work and upgrade, the drone, workshop production.</summary>
+    /// <summary>Unloading the catch, factory work and upgrade, the drone, workshop production.</summary>
     public class ProductionTests
     {
         private static FactoryTable FcTable => DataManager.Instance.GetTable<FactoryTable>();
@@ -41,7 +41,7 @@ namespace Game.Tests
             GameBoot.Trigger(icon, "OnBecameVisible");
         }
 
-        // ---- 4. Unload the catch at the dock ----
+        // ---- Unload the catch at the dock ----
 
         [Fact]
         public void UnloadingMovesTheBoatsFishToTheFactory()
@@ -97,7 +97,7 @@ namespace Game.Tests
             Assert.Equal("40", Str(pd.FC_Fish.value + pd.FC_FishMaterial.value));
         }
 
-        // ---- 5. Factory work ----
+        // ---- Factory work ----
 
         [Fact]
         public void TheFactoryTurnsFishIntoMaterialEachCycle()
@@ -180,7 +180,7 @@ namespace Game.Tests
             Assert.Equal(Str(FcTable.GetOnceProduce() * factor), Str(pd.FC_FishMaterial.value));
         }
 
-        // ---- 6. Factory upgrade ----
+        // ---- Factory upgrade ----
 
         private static UIFactory_V OpenFactoryPanel()
         {
@@ -233,7 +233,7 @@ namespace Game.Tests
             Assert.Equal("999", Str(pd.goldCount.value));
         }
 
-        // ---- 7. Drone transport ----
+        // ---- Drone transport ----
 
         [Fact]
         public void TheDroneCarriesFactoryMaterialToAnUnlockedWorkshop()
@@ -299,7 +299,7 @@ namespace Game.Tests
             Assert.True(pd.WS_FishMat.Get(1).IsPositive());
         }
 
-        // ---- 8. Workshop production ----
+        // ---- Workshop production ----
 
         private static WSWorkCtr Workshop(int id)
         {

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 13-17: pond level-up, buying fish, skins, floating reward chests, ad buffs.</summary>
+    /// <summary>Pond level-up, buying fish, skins, floating reward chests, ad buffs.</summary>
     public class RewardsAndSkinsTests
     {
         static PlayerData PD => GameBoot.PD;
@@ -47,7 +47,7 @@ namespace Game.Tests
 
         static UISkinItem SkinItem(int id) => Object.FindObjectsOfType<UISkinItem>().First(i => i.skinId == id);
 
-        // ------------------------------------------------------------------ 13. fish pond level-up
+        // ------------------------------------------------------------------ fish pond level-up
 
         [Fact]
         public void PondLevelsUpFromTheUpgradeButtonWithTheDoubledAdReward()
@@ -116,7 +116,7 @@ namespace Game.Tests
             Assert.Equal(gems, PD.Gem.value);
         }
 
-        // ------------------------------------------------------------------ 14. buy fish in the house
+        // ------------------------------------------------------------------ buy fish in the house
 
         /// <summary>Catches <paramref name="n"/> fish with the boat weapon, which makes room in the pond.</summary>
         static void CatchFish(int n)
@@ -187,7 +187,7 @@ namespace Game.Tests
             Assert.Equal(room, loop.buyableFishNum);
         }
 
-        // ------------------------------------------------------------------ 15. skins
+        // ------------------------------------------------------------------ skins
 
         [Fact]
         public void BuysAndEquipsASkinInTheSkinPanel()
@@ -265,7 +265,7 @@ namespace Game.Tests
             Assert.Equal(SkinState._3_Own, PD.SkinStates.Get(system.id));
         }
 
-        // ------------------------------------------------------------------ 16. floating reward chests
+        // ------------------------------------------------------------------ floating reward chests
 
         [Fact]
         public void TheBoatOpensASpawnedChestForItsReward()
@@ -358,7 +358,7 @@ namespace Game.Tests
             Assert.Equal(gems + Table<FloatingRewardTable>().randomGem, PD.Gem.value);
         }
 
-        // ------------------------------------------------------------------ 17. ad buffs
+        // ------------------------------------------------------------------ ad buffs
 
         [Fact]
         public void TheDoubleButtonBuysAFactoryBuffWithARewardedVideo()

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 9-12: workshop unlock / upgrade / advance, the freighter's route and sale, the freighter's and the
+    /// <summary>Workshop unlock / upgrade / advance, the freighter's route and sale, the freighter's and the
     /// boat weapon's upgrades, each driven from the building zone, the panel buttons or the freighter's own route.</summary>
     public class UpgradeAndSaleTests
     {
