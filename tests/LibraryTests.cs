@@ -5,6 +5,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DL.Cache;
@@ -71,6 +72,28 @@ namespace Game.Tests
             // Fractions under 1000 are shown rounded up; a division by zero gives a huge value, not a throw.
             Assert.Equal("3", new HugeNum(2.1).ToString());
             Assert.True(new HugeNum(5) / HugeNum.zero > new HugeNum(1, 300));
+            // Floor and Ceiling of negative fractions go to the integer below and above.
+            Assert.True(new HugeNum(-0.5).Floor() == HugeNum.neg_one && new HugeNum(-0.5).Ceiling() == HugeNum.zero);
+            Assert.True(new HugeNum(-2.5).Floor() == new HugeNum(-3));
+        }
+
+        [Fact]
+        public void HugeNumReadsDecimalTextTheSameWhereTheLocaleWritesADecimalComma()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                Assert.True(HugeNum.Parse("1.5K") == new HugeNum(1500));
+                Assert.True(HugeNum.Parse("2.5") == new HugeNum(2.5));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         // ------------------------------------------------------------------ signals

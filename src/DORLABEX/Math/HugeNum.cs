@@ -219,7 +219,7 @@ namespace DORLABEX.Math
                 string part1 = s.Substring(0, digitsEndsAt + 1);
                 //M
                 string part2 = s.Substring(digitsEndsAt + 1);
-                double v = double.Parse(part1);
+                double v = double.Parse(part1, System.Globalization.CultureInfo.InvariantCulture);
                 if (HugeNumHelper.SuffixToExponent(part2, out int e))
                 {
                     // The number is parsed first and then the suffix's exponent is added. For
@@ -272,7 +272,7 @@ namespace DORLABEX.Math
                 {
                     significand = 0;
                     exponent = 0;
-                    InitWith(double.Parse(s));
+                    InitWith(double.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
             else
@@ -1111,7 +1111,7 @@ namespace DORLABEX.Math
                 }
                 else
                 {
-                    return neg_one;
+                    return zero;
                 }
             }
             // Only values below 1000 are rounded. Larger ones are returned as they are.
@@ -1134,14 +1134,14 @@ namespace DORLABEX.Math
             {
                 return this;
             }
-            // A magnitude below 1 gives zero.
+            // A magnitude below 1 gives zero, or minus one for a negative value.
             if (HugeNumHelper.Log10(significand) + exponent < 0)
             {
-                return zero;
+                return significand > 0 ? zero : neg_one;
             }
             if (this < 1000)
             {
-                return new HugeNum((long)(significand * System.Math.Pow(10, exponent)));
+                return new HugeNum((long)System.Math.Floor(significand * System.Math.Pow(10, exponent)));
             }
             return this;
         }
