@@ -64,6 +64,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHiddenHealthBarHidesEachOfItsGraphicsAndShowsThemAgain()
+        {
+            Boot();
+            var bar = GameLoop.Instance.CreateFishHpBarView();
+            bar.Undisplay();
+            Assert.All(bar.renderers, g => Assert.False(g.enabled));
+            bar.Display();
+            Assert.All(bar.renderers, g => Assert.True(g.enabled));
+        }
+
+        [Fact]
         public void AFishKilledWhileItHasNoViewIsStillRemovedFromTheSea()
         {
             Random.InitState(11);

@@ -54,8 +54,7 @@ namespace FishIdle.Game
 		{
 			if (!_displaying)
 			{
-				// The loop stops at Length - 1, so the last graphic in renderers is never toggled.
-				for (int i = 0, length = renderers.Length - 1; i < length; i++)
+				for (int i = 0, length = renderers.Length; i < length; i++)
 				{
 					renderers[i].enabled = true;
 				}
@@ -70,7 +69,7 @@ namespace FishIdle.Game
 			{
 				_displaying = false;
 
-				for (int i = 0, length = renderers.Length - 1; i < length; i++)
+				for (int i = 0, length = renderers.Length; i < length; i++)
 				{
 					renderers[i].enabled = false;
 				}
