@@ -33,7 +33,11 @@ public class UIPanelConf : ScriptableObject
     /// </summary>
     public void ClearAll()
     {
-        PanelList.Clear();
+        foreach (var go in ActivePanel)
+        {
+            Destroy(go);
+        }
+        ActivePanel.Clear();
     }
 
     /// <summary>

@@ -3,6 +3,7 @@ using DORLABEX.UI;
 using DORLABEX.Util;
 using DORLABEX.View;
 using FishIdle;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -88,6 +89,22 @@ namespace Game.Tests
                 ViewScriptBase.onViewOpened.Remove(opened.Add);
                 ViewScriptBase.onViewClosed.Remove(closed.Add);
             }
+        }
+
+        [Fact]
+        public void PanelConfClearAllDestroysTheOpenPanelsAndKeepsItsPrefabs()
+        {
+            GameBoot.Reset();
+            new GameObject("Canvas");
+            var conf = ScriptableObject.CreateInstance<UIPanelConf>();
+            conf.PanelList.Add(new GameObject("Popup"));
+            conf.OpenPanel("Popup");
+            var open = Assert.Single(conf.ActivePanel);
+            conf.ClearAll();
+            EngineHost.Step(1);
+            Assert.True(open == null);
+            Assert.Empty(conf.ActivePanel);
+            Assert.NotNull(conf.OpenPanel("Popup"));
         }
     }
 }
